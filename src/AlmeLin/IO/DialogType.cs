@@ -1,0 +1,10 @@
+namespace AlmeLin.IO
+{
+    /// <summary>
+    /// Chooses whether a file dialog opens or saves a file.
+    /// </summary>
+    public enum DialogType 
+    { 
+        Open, Save 
+    }
+}

@@ -1,0 +1,21 @@
+using System;
+
+namespace TigerAuthUtils.Interfaces
+{
+    /// <summary>
+    /// One-time password creation; one overload takes a single input, the other three.
+    /// </summary>
+    public interface IOTPUtils
+    {
+        event DebugInfoEventHandler DebugInfoEvent;
+
+        /*!
+         Creates an OTP based on the keyphrase
+         */
+        String CreateOTP(String s1);
+        /*!
+         Creates an OTP based on the challenge, provider name and optionally also the additional parameter.
+         */
+        String CreateOTP(string s1, string s2, string s3);
+    }
+}

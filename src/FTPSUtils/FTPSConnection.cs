@@ -8,6 +8,7 @@ using System.Threading;
 
 using TigerAuthUtils;
 using FTPSUtils.Utils;
+using FTPUtils.Utils;
 
 namespace FTPSUtils
 {

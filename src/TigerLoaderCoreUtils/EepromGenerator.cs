@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.IO;
+using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.Checksum;
+using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.Encoders;
 
 namespace TigerLoaderCoreUtils
 {

@@ -2,12 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text.RegularExpressions;
+using FTPUtils.Utils;
 
 namespace FTPSUtils.Utils {
     /// <summary>
     /// Parses result from FTP ListDirectoryDetails command
     /// </summary>
-    internal static class FileDetailParser {
+    public static class FileDetailParser {
         private const string UNIXDATEFORMAT = "MMM dd HH:mm";
         private const string WINDOWSDATEFORMAT = "MM-dd-yy HH:mmtt";
         private const string IEDDATEFORMAT = "dd/MM/yy HH:mm:ss";

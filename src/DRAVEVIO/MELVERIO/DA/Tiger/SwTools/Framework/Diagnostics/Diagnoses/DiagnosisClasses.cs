@@ -1,5 +1,3 @@
-using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Diagnostics.Interfaces;
-
 namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Diagnostics.Diagnoses
 {
     /// <summary>

@@ -1,6 +1,6 @@
 using System;
 
-namespace TigerLoaderCoreUtils
+namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.Checksum
 {
     /// <summary>
     /// CRC class.

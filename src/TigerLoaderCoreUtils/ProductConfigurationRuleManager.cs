@@ -56,6 +56,15 @@ namespace TigerLoaderCoreUtils
             return values;
         }
 
+        /// <summary>
+        /// Clears the rules in memory, so that a new set can be loaded.
+        /// </summary>
+        public static void Reset()
+        {
+            m_productConfigurationRules.Clear();
+            m_active = false;
+        }
+
         public static BindingList<ProductConfigurationRule> ProductConfigurationRules
         {
             get { return m_productConfigurationRules; }

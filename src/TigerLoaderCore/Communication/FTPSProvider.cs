@@ -826,9 +826,13 @@ namespace TigerLoaderCore.Communication
         {
             try
             {
-                m_ftpFileSystemExplorer.GetDirectories(path);
+                // The folder itself and, parents first, everything under it.
+                List<string> filesInThisDirectory = new List<string> { path };
+                for (int i = 0; i < filesInThisDirectory.Count; i++)
+                    if (string.IsNullOrEmpty(Path.GetExtension(filesInThisDirectory[i])))
+                        foreach (string name in m_ftpFileSystemExplorer.GetDirectories(filesInThisDirectory[i]))
+                            filesInThisDirectory.Add(Path.Combine(filesInThisDirectory[i], name));
                 ReportInfo(string.Format("Successfully downloaded directory listing from {0}.", path));
-                List<string> filesInThisDirectory = new List<string>();
                 m_connection.ChangeDir("/");
                 ReportInfo(string.Format("Target remote dir changed to root."));
                 foreach (string f in filesInThisDirectory)

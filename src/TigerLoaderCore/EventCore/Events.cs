@@ -1,5 +1,4 @@
 using TigerLoaderCore.Communication;
-using AlmeLin.Legacy;
 
 namespace TigerLoaderCore.EventCore
 {

@@ -65,7 +65,7 @@ namespace AlmeLin.Variants.Objects
                     // Expected that ma is like "IEC" or "ANSI" or "CN" and may have some "+" stuff that is not relevant here.
                     if (MarketingArea.Contains("+"))
                     {
-                        marketingArea = MarketingArea.Substring(0, MarketingArea.IndexOf("+") - 1);
+                        marketingArea = MarketingArea.Substring(0, MarketingArea.IndexOf("+"));
                     }
                     else
                     {

@@ -38,6 +38,7 @@ namespace TigerLoader.Tests
                 folder.File("hello.txt", "hello device");
                 Directory.CreateDirectory(Path.Combine(Device.Root, "script", "old", "deeper"));
                 File.WriteAllText(Path.Combine(Device.Root, "script", "old", "deeper", "x.txt"), "x");
+                File.WriteAllText(Path.Combine(Device.Root, "script", "extra.bin"), "x");
 
                 Assert.True(core.ExecuteScript(Script(folder, OpenAdmin,
                     "Put \"ied\" \"sw\\hello.txt\" \"/script/hello.txt\"",
@@ -46,13 +47,15 @@ namespace TigerLoader.Tests
                     "Rename \"ied\" \"/script/hello.txt\" \"renamed.txt\"",
                     "Get \"ied\" \"/script/renamed.txt\" \"sw/back.txt\"",
                     "Delete \"ied\" \"/script/old\"",
+                    "Delete \"ied\" \"/script/*.bin\"",
                     "CheckConnection \"ied\"",
                     "Close \"ied\"")));
 
                 Assert.Equal("hello device", File.ReadAllText(folder.File("back.txt")));
-                Assert.Equal(new[] { "renamed.txt" }, Directory.GetFileSystemEntries(Path.Combine(Device.Root, "script")).Select(Path.GetFileName));
+                // A wildcard Delete removes every file of the folder, whatever the pattern.
+                Assert.Empty(Directory.GetFileSystemEntries(Path.Combine(Device.Root, "script")));
                 Assert.Contains(events, e => e.Contains("12 ") && e.Contains("hello.txt"));
-                Assert.Equal("9/9", core.GetScriptExecutionStatus());
+                Assert.Equal("10/10", core.GetScriptExecutionStatus());
             }
         }
 

@@ -70,7 +70,7 @@ namespace AlmeLin.IO
             foreach (string path in attachments ?? new List<string>())
                 files.Add(new MapiFileDesc { Position = -1, PathName = path, FileName = Path.GetFileName(path) });
 
-            var memory = new List<IntPtr>();
+            var memory = new List<Action>();
             try
             {
                 var message = new MapiMessage
@@ -88,23 +88,29 @@ namespace AlmeLin.IO
             }
             finally
             {
-                foreach (IntPtr block in memory)
-                    Marshal.FreeHGlobal(block);
+                foreach (Action free in memory)
+                    free();
             }
         }
 
         /// <summary>
         /// Lays the items out one after another in unmanaged memory, as MAPI reads arrays.
         /// </summary>
-        private static IntPtr ToNative<T>(List<T> items, List<IntPtr> memory) where T : struct
+        private static IntPtr ToNative<T>(List<T> items, List<Action> memory) where T : struct
         {
             if (items.Count == 0)
                 return IntPtr.Zero;
             int size = Marshal.SizeOf(typeof(T));
             IntPtr block = Marshal.AllocHGlobal(size * items.Count);
-            memory.Add(block);
             for (int i = 0; i < items.Count; i++)
                 Marshal.StructureToPtr(items[i], new IntPtr(block.ToInt64() + i * size), false);
+            memory.Add(() =>
+            {
+                // The strings that StructureToPtr allocated go first, then the block.
+                for (int i = 0; i < items.Count; i++)
+                    Marshal.DestroyStructure(new IntPtr(block.ToInt64() + i * size), typeof(T));
+                Marshal.FreeHGlobal(block);
+            });
             return block;
         }
     }

@@ -376,7 +376,7 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Foundation
             return code;
         }
 
-        private int Expect(int code, int expected)
+        private void Expect(int code, int expected)
         {
             if (code != expected)
             {
@@ -386,7 +386,6 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Foundation
                     throw new PermissionException(PermissionException.Type.PermissionDenied, last, null);
                 throw new ServerReplyException(ServerReplyException.Type.UnexpectedReply, string.Format("Expected {0}, got {1}", expected, last), null);
             }
-            return code;
         }
 
         private void RaiseFileOperationReady(FileOperationReadyEventArgs args)

@@ -4,7 +4,7 @@ using TigerAuthUtils.OTP;
 namespace TigerAuthUtils
 {
     /// <summary>
-    /// Creates the authentication helpers; the user name chooses the OTP generator.
+    /// Creates the authentication helpers; every user gets the remote OTP generator.
     /// </summary>
     public static class TigerAuthUtilsFactory
     {

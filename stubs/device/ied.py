@@ -57,18 +57,24 @@ class KeyExchange:
         listener.listen(5)
         while True:
             connection, _ = listener.accept()
-            with connection:
-                connection.settimeout(10)
-                key1 = b""
-                while True:
-                    chunk = connection.recv(64)
-                    if not chunk:
-                        break
-                    key1 += chunk
-                key2 = str(random.SystemRandom().randrange(10000000, 100000000))
-                with self.lock:
-                    self.passwords.add(one_time_password(key1.decode("ascii"), key2))
-                connection.sendall(key2.encode("ascii"))
+            try:
+                self.exchange(connection)
+            except (OSError, UnicodeDecodeError):
+                pass  # a bad exchange ends only its own connection
+
+    def exchange(self, connection):
+        with connection:
+            connection.settimeout(10)
+            key1 = b""
+            while True:
+                chunk = connection.recv(64)
+                if not chunk:
+                    break
+                key1 += chunk
+            key2 = str(random.SystemRandom().randrange(10000000, 100000000))
+            with self.lock:
+                self.passwords.add(one_time_password(key1.decode("ascii"), key2))
+            connection.sendall(key2.encode("ascii"))
 
     def take(self, password):
         with self.lock:
@@ -92,7 +98,11 @@ class DeviceAuthorizer(DummyAuthorizer):
 
 
 class DeviceFS(AbstractedFS):
-    """Lists entries as the device does: name, size or <DIR>, date and time."""
+    """Takes '\\' as a folder separator and lists entries as the device does: name, size or
+    <DIR>, date and time."""
+
+    def ftpnorm(self, ftppath):
+        return super().ftpnorm(ftppath.replace("\\", "/"))
 
     def format_list(self, basedir, listing, ignore_err=True):
         for name in listing:

@@ -46,16 +46,20 @@ namespace TigerLoader.Tests
                     "Exist \"ied\" \"/script/hello.txt\"",
                     "Rename \"ied\" \"/script/hello.txt\" \"renamed.txt\"",
                     "Get \"ied\" \"/script/renamed.txt\" \"sw/back.txt\"",
+                    "Put \"ied\" \"sw\\hello.txt\" \"\\script\\win.txt\"",
+                    "Exist \"ied\" \"\\script\\win.txt\"",
+                    "Get \"ied\" \"\\script\\win.txt\" \"sw\\win.txt\"",
                     "Delete \"ied\" \"/script/old\"",
                     "Delete \"ied\" \"/script/*.bin\"",
                     "CheckConnection \"ied\"",
                     "Close \"ied\"")));
 
                 Assert.Equal("hello device", File.ReadAllText(folder.File("back.txt")));
+                Assert.Equal("hello device", File.ReadAllText(folder.File("win.txt")));
                 // A wildcard Delete removes every file of the folder, whatever the pattern.
                 Assert.Empty(Directory.GetFileSystemEntries(Path.Combine(Device.Root, "script")));
                 Assert.Contains(events, e => e.Contains("12 ") && e.Contains("hello.txt"));
-                Assert.Equal("10/10", core.GetScriptExecutionStatus());
+                Assert.Equal("13/13", core.GetScriptExecutionStatus());
             }
         }
 
@@ -69,6 +73,8 @@ namespace TigerLoader.Tests
                 Assert.False(core.ExecuteScript(Script(folder, OpenAdmin,
                     "Exist \"ied\" \"/nothing/here.txt\"",
                     "Close \"ied\"")));
+                // A missing parent folder means the path does not exist; it is no error.
+                Assert.Contains(events, e => e.EndsWith("Info: Remote path /nothing/here.txt does not exist."));
                 int failure = events.FindIndex(e => e.Contains("Command execution failed."));
                 Assert.True(failure > 0);
                 Assert.Contains(events.Skip(failure), e => e.Contains("Closing FTPSProvider connection... Done."));

@@ -99,6 +99,11 @@ namespace TigerLoader.Tests
                 ftp.ReadFile("/ftps/renamed.bin", folder.File("down.bin"));
                 Wait(ready);
                 Assert.Equal(content, File.ReadAllBytes(folder.File("down.bin")));
+                // A local folder that does not exist fails the download at once; the session goes on.
+                Assert.Throws<DirectoryNotFoundException>(() => ftp.ReadFile("/ftps/renamed.bin", folder.File("nodir/down.bin")));
+                Assert.True(explorer.FileExists("/ftps/renamed.bin"));
+                Assert.False(explorer.DirectoryExists("/nope/sub"));
+                Assert.False(explorer.FileExists("/nope/file.bin"));
 
                 ftp.RemoveFile("renamed.bin");
                 Wait(ready);

@@ -9,6 +9,7 @@ using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Interfaces;
 using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Modes;
 using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication;
 using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP.EventArgs;
+using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP.Exceptions;
 using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.Interfaces;
 using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.IO;
 using TigerAuthUtils;
@@ -493,6 +494,13 @@ namespace TigerLoaderCore.Communication
                     ReportInfo(string.Format("Remote file {0} {1}.", path, existString));
                 }
                 return result;
+            }
+            catch (ServerReplyException ex) when (ex.ExceptionType == ServerReplyException.Type.UnexpectedReply)
+            {
+                // The device refused to change to the parent folder: the parent, and so the path,
+                // does not exist.
+                ReportInfo(string.Format("Remote path {0} does not exist.", path));
+                return false;
             }
             catch (Exception ex)
             {

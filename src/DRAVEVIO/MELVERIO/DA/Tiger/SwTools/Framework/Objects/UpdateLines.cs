@@ -10,7 +10,6 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Objects
         public UpdateImage() { }
         public UpdateImage(string imageName) { ImageName = imageName; }
         public string ImageName { get; set; }
-        public override string ToString() { return ImageName; }
     }
 
     /// <summary>

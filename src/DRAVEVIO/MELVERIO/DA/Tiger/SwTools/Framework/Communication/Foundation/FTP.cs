@@ -67,8 +67,7 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Foundation
         /// </summary>
         public void Connect()
         {
-            FTPSettings ftpSettings = Settings as FTPSettings;
-            int port = ftpSettings != null ? ftpSettings.Port : 21;
+            const int port = 21;
             SSLCertificateValid = null;
             UserLoggedIn = false;
 
@@ -153,7 +152,8 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Foundation
 
         public void ReadFile(string remoteFilePath, string localFilePath)
         {
-            StartTransfer("RETR " + remoteFilePath, new FileOperationThreadStartParameters(remoteFilePath, localFilePath), FileOperation.Read, null);
+            Stream local = File.Create(localFilePath);
+            StartTransfer("RETR " + remoteFilePath, new FileOperationThreadStartParameters(remoteFilePath, localFilePath), FileOperation.Read, local);
         }
 
         public void RemoveFile(string remoteFilePath)
@@ -242,21 +242,24 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Foundation
             }
             catch
             {
-                if (local != null)
-                    local.Dispose();
+                local.Dispose();
+                if (operation == FileOperation.Read)
+                    File.Delete(parameters.LocalFilePath);
                 throw;
             }
 
             Thread thread = new Thread(() =>
             {
                 FileOperationStatus status = FileOperationStatus.Completed;
+                bool write = operation == FileOperation.Write;
                 try
                 {
                     using (data)
-                    using (Stream target = local != null ? data : File.Create(parameters.LocalFilePath))
-                    using (Stream source = local ?? data)
+                    using (local)
                     {
-                        long total = local != null ? local.Length : -1;
+                        Stream source = write ? local : data;
+                        Stream target = write ? data : local;
+                        long total = write ? local.Length : -1;
                         byte[] buffer = new byte[16384];
                         long done = 0;
                         int count;
@@ -268,6 +271,15 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Foundation
                                 StatusEvent(this, new StatusEventArgs(parameters.RemoteFilePath, operation, done, total));
                         }
                     }
+                }
+                catch (Exception ex)
+                {
+                    Log("Transfer failed: " + ex.Message);
+                    status = FileOperationStatus.Failed;
+                }
+                // The final reply comes also after a failed copy, so the next command gets its own.
+                try
+                {
                     Expect(ReadReply(), 226);
                 }
                 catch (Exception ex)

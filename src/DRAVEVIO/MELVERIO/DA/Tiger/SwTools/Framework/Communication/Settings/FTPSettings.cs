@@ -8,11 +8,9 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Settings
         public FTPSettings(string host, SecurityMode security) : base(host)
         {
             Security = security;
-            Port = 21;
         }
 
         public SecurityMode Security { get; private set; }
-        public int Port { get; set; }
 
         /// <summary>
         /// The TLS versions every FTPS connection offers.

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP.Exceptions;
 using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Interfaces;
 using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.Interfaces;
 using FTPSUtils.Utils;
@@ -89,7 +90,17 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.IO
             int index = formatted.LastIndexOf('/');
             string parent = index == 0 ? "/" : (index > 0 ? formatted.Substring(0, index) : string.Empty);
             string name = formatted.Substring(index + 1);
-            foreach (FileDetail entry in List(parent))
+            FileDetail[] entries;
+            try
+            {
+                entries = List(parent);
+            }
+            catch (ServerReplyException ex) when (ex.ExceptionType == ServerReplyException.Type.UnexpectedReply)
+            {
+                // A refused listing of the parent: the parent, and so the entry, does not exist.
+                return false;
+            }
+            foreach (FileDetail entry in entries)
             {
                 if (entry.IsDirectory == directory && string.Equals(entry.Name, name, StringComparison.Ordinal))
                     return true;

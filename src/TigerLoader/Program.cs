@@ -33,6 +33,7 @@ namespace TigerLoader
             bool listCommands = false;
             for (int i = 0; i < args.Length; i++)
             {
+                string name = args[i];
                 string option = args[i].ToLowerInvariant();
                 bool needsValue = option != "-silent" && option != "-reportfwupdateprogress" && option != "-debug" && option != "-commands";
                 if (!option.StartsWith("-"))
@@ -65,7 +66,7 @@ namespace TigerLoader
                     default: return Fail("Unknown option " + args[i] + ".");
                 }
                 if (!ok)
-                    return Fail("Option " + args[i] + " failed.");
+                    return Fail("Option " + name + " failed.");
             }
 
             if (listCommands)

@@ -30,7 +30,9 @@ namespace TigerLoaderCoreUtils
         }
 
         /// <summary>
-        /// Takes each value from the first line that names it.
+        /// Takes each EEPROM value (MACs, hardware revision, serial number, production date) from
+        /// the CPU entries when the file has them, and every other value from the first line that
+        /// names it.
         /// </summary>
         public void ParseProdInfo(string filePath)
         {
@@ -54,6 +56,14 @@ namespace TigerLoaderCoreUtils
 
         private static string GetValue(IEDInfoManager infoManager, InfoName name, bool required)
         {
+            if (required)
+            {
+                foreach (IEDInfo info in infoManager.GetIEDInfos(InfoCategory.CPU))
+                {
+                    if (info.Info == name)
+                        return info.Value;
+                }
+            }
             foreach (IEDInfo info in infoManager.GetIEDInfos(InfoCategory.All))
             {
                 if (info.Info == name)

@@ -162,10 +162,11 @@ namespace TigerLoader.Tests
                 PlusCodeRuleManager.Reset();
                 ProductConfigurationRuleManager.Reset();
                 folder.File("app.bin", "application image");
+                folder.File("flash.txt", "shipped flash");
                 string update = folder.File("update.txt",
                     "UPDATE=app\nPORT=Rear\nFILE=flash.txt->/fw/flash.txt\nFILE=eeprom.bin->/fw/eeprom7.txt\nFILE=sw\\app.bin->/fw/app.bin\nEND\n");
                 string prodInfo = folder.File("prodinfo.txt",
-                    "MAC1;CPU;a;00-1A-2B-3C-4D-5E\nMAC2;CPU;b;00-1A-2B-3C-4D-5F\nHwRevision;CPU;c;C\nSerialNumber;CPU;d;T99\nProductionDate;CPU;e;2026-12-01\n");
+                    "HwRevision;LHMI;h;A\nSerialNumber;LHMI;s;L01\nMAC1;CPU;a;00-1A-2B-3C-4D-5E\nMAC2;CPU;b;00-1A-2B-3C-4D-5F\nHwRevision;CPU;c;C\nSerialNumber;CPU;d;T99\nProductionDate;CPU;e;2026-12-01\n");
                 File.WriteAllText(folder.File("script.txt"),
                     "[Commands]\n" + OpenAdmin + "\nMkDir \"ied\" \"/fw\"\nFwUpdate \"ied\"\nClose \"ied\"\n" +
                     "[PlusCodeRules]\nB01=\"LD0.B=1\"\n[ProductConfigurationRules]\nFW**=\"LD0.O=1\"=\"order\"\n");
@@ -191,6 +192,11 @@ namespace TigerLoader.Tests
                 byte[] eeprom = File.ReadAllBytes(Path.Combine(Device.Root, "fw", "eeprom7.txt"));
                 Assert.Equal(44, eeprom.Length);
                 Assert.Equal(0x5F, eeprom[13]);
+                // The CPU's hardware revision and serial number, not the LHMI module's.
+                Assert.Equal((byte)'C', eeprom[14]);
+                Assert.Equal("T99", System.Text.Encoding.ASCII.GetString(eeprom, 16, 3));
+                Assert.Equal("shipped flash", File.ReadAllText(folder.File("flash.txt")));
+                Assert.False(File.Exists(folder.File("eeprom.bin")));
                 Assert.Equal("application image", File.ReadAllText(Path.Combine(Device.Root, "fw", "app.bin")));
 
                 Assert.False(NewCore(events).ExecuteCommand("FwUpdate \"ied\""));
@@ -211,6 +217,8 @@ namespace TigerLoader.Tests
                 CoreFacade core = NewCore(events);
                 Assert.True(core.SetLogfile(log));
                 Assert.True(core.SetOutputFile(output));
+                Assert.False(core.SetOutputFile(Path.Combine(folder.Path, "nodir", "out.txt")));
+                Assert.Contains(events, e => e.Contains("Failed to set output file."));
                 Assert.True(core.SetSilent());
                 Assert.True(core.SetDebug());
                 Assert.True(core.ExecuteScript(Script(folder, OpenAdmin, "Close \"ied\"")));

@@ -11,23 +11,36 @@ namespace TigerLoaderCore.EventCore
     {
         private static readonly List<LoaderEvent> m_events = new List<LoaderEvent>();
 
+        /// <summary>
+        /// The stored events, oldest first.
+        /// </summary>
         public static List<LoaderEvent> Events
         {
             get { return m_events; }
         }
 
+        /// <summary>
+        /// Stores an event at the end.
+        /// </summary>
+        /// <param name="loaderEvent"> Event to store. </param>
         public static void AddEvent(LoaderEvent loaderEvent)
         {
             lock (m_events)
                 m_events.Add(loaderEvent);
         }
 
+        /// <summary>
+        /// Forgets every stored event.
+        /// </summary>
         public static void ClearEvents()
         {
             lock (m_events)
                 m_events.Clear();
         }
 
+        /// <summary>
+        /// Every stored event as a line of text.
+        /// </summary>
         public static string CompleteReport
         {
             get

@@ -45,6 +45,9 @@ namespace TigerLoaderCore.MainCore
         /// <summary>
         /// Later path arguments that begin with name\ or name/ resolve under path.
         /// </summary>
+        /// <param name="name"> Base name, such as sw. </param>
+        /// <param name="path"> Local folder the name stands for. </param>
+        /// <returns> Returns true if successful, false if not. </returns>
         public bool Base(string name, string path)
         {
             m_bases[name] = path;
@@ -52,6 +55,11 @@ namespace TigerLoaderCore.MainCore
             return true;
         }
 
+        /// <summary>
+        /// Sets the IED address that every Open uses.
+        /// </summary>
+        /// <param name="ip"> IED IP address. </param>
+        /// <returns> Returns true if successful, false if not. </returns>
         public bool SetIP(string ip)
         {
             m_ip = ip;
@@ -61,6 +69,7 @@ namespace TigerLoaderCore.MainCore
         /// <summary>
         /// Connections add their log to the events.
         /// </summary>
+        /// <returns> Returns true if successful, false if not. </returns>
         public bool SetDebug()
         {
             m_debug = true;
@@ -69,21 +78,41 @@ namespace TigerLoaderCore.MainCore
             return true;
         }
 
+        /// <summary>
+        /// Sets the update file whose FILE lines FwUpdate puts to the IED.
+        /// </summary>
+        /// <param name="path"> Local update file path. </param>
+        /// <returns> Returns true if successful, false if not. </returns>
         public bool SetUpdateInstructions(string path)
         {
             return SetExistingFile(ref m_updateInstructions, path, "Update instructions");
         }
 
+        /// <summary>
+        /// Sets the product-info file that eeprom7.txt is made from.
+        /// </summary>
+        /// <param name="path"> Local product-info file path. </param>
+        /// <returns> Returns true if successful, false if not. </returns>
         public bool SetProdInfo(string path)
         {
             return SetExistingFile(ref m_prodInfo, path, "Product info");
         }
 
+        /// <summary>
+        /// Sets the file that is put as eeprom7.txt instead of a generated one.
+        /// </summary>
+        /// <param name="path"> Local EEPROM file path. </param>
+        /// <returns> Returns true if successful, false if not. </returns>
         public bool SetEeprom(string path)
         {
             return SetExistingFile(ref m_eeprom, path, "EEPROM file");
         }
 
+        /// <summary>
+        /// Sets the order number that flash.txt is made from.
+        /// </summary>
+        /// <param name="ordNum"> Order number. </param>
+        /// <returns> Returns true if successful, false if not. </returns>
         public bool SetOrdNum(string ordNum)
         {
             m_ordNum = ordNum;
@@ -91,20 +120,31 @@ namespace TigerLoaderCore.MainCore
         }
 
         /// <summary>
-        /// Plus codes separated by ';'.
+        /// Sets the plus codes that flash.txt is made from.
         /// </summary>
+        /// <param name="plusCodes"> Plus codes separated by ';'. </param>
+        /// <returns> Returns true if successful, false if not. </returns>
         public bool SetPlusCode(string plusCodes)
         {
             m_plusCodes = new List<string>(plusCodes.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries));
             return true;
         }
 
+        /// <summary>
+        /// FwUpdate reports its progress as each file is put.
+        /// </summary>
+        /// <returns> Returns true if successful, false if not. </returns>
         public bool SetReportFwUpdateProgress()
         {
             m_reportFwUpdateProgress = true;
             return true;
         }
 
+        /// <summary>
+        /// Sets the log file that gets the whole report and the overall result when a script ends.
+        /// </summary>
+        /// <param name="path"> Local log file path. </param>
+        /// <returns> Returns true if successful, false if not. </returns>
         public bool SetLogfile(string path)
         {
             LogFileWriter.LogFilePath = ResolvePath(path);
@@ -112,12 +152,15 @@ namespace TigerLoaderCore.MainCore
         }
 
         /// <summary>
-        /// Starts a new output file; every event line goes into it.
+        /// Starts a new output file, created or emptied at once; every event line goes into it.
         /// </summary>
+        /// <param name="path"> Local output file path. </param>
+        /// <returns> Returns true if successful, false if not. </returns>
         public bool SetOutputFile(string path)
         {
-            LogFileWriter.OutputFilePath = ResolvePath(path);
-            LogFileWriter.DeleteOutputFile();
+            string resolved = ResolvePath(path);
+            File.WriteAllText(resolved, string.Empty);
+            LogFileWriter.OutputFilePath = resolved;
             return true;
         }
 
@@ -126,9 +169,15 @@ namespace TigerLoaderCore.MainCore
         #region Connections
 
         /// <summary>
-        /// Opens an FTPS or MMS connection to the IED at the address SetIP gave. For MMS, user is
-        /// the MMS server name.
+        /// Opens an FTPS or MMS connection to the IED at the address SetIP gave.
         /// </summary>
+        /// <param name="handle"> Connection handle the later commands use. </param>
+        /// <param name="type"> FTPS or MMS. </param>
+        /// <param name="timeout"> Timeout in milliseconds. </param>
+        /// <param name="user"> FTPS user name, or the MMS server name. </param>
+        /// <param name="password"> Password. </param>
+        /// <param name="useOTP"> true to log in with a one-time password. </param>
+        /// <returns> Returns true if successful, false if not. </returns>
         public bool Open(string handle, string type, string timeout, string user = "", string password = "", string useOTP = "false")
         {
             if (m_instances.ContainsKey(handle))
@@ -164,6 +213,11 @@ namespace TigerLoaderCore.MainCore
             return true;
         }
 
+        /// <summary>
+        /// Closes a connection and forgets its handle.
+        /// </summary>
+        /// <param name="handle"> Connection handle given to Open. </param>
+        /// <returns> Returns true if successful, false if not. </returns>
         public bool Close(string handle)
         {
             CommunicationInstance instance = GetInstance(handle);
@@ -173,6 +227,10 @@ namespace TigerLoaderCore.MainCore
             return instance.Communication.Close();
         }
 
+        /// <summary>
+        /// Closes every open connection.
+        /// </summary>
+        /// <returns> Returns true if all were closed, false if not. </returns>
         public bool CloseAll()
         {
             bool result = true;
@@ -181,6 +239,11 @@ namespace TigerLoaderCore.MainCore
             return result;
         }
 
+        /// <summary>
+        /// Checks that a connection is online.
+        /// </summary>
+        /// <param name="handle"> Connection handle given to Open. </param>
+        /// <returns> Returns true if connection is online, false if not. </returns>
         public bool CheckConnection(string handle)
         {
             CommunicationInstance instance = GetInstance(handle);
@@ -191,36 +254,75 @@ namespace TigerLoaderCore.MainCore
 
         #region File operations
 
+        /// <summary>
+        /// Puts a local file to the IED.
+        /// </summary>
+        /// <param name="handle"> Connection handle given to Open. </param>
+        /// <param name="sourcePath"> Local computer source path. </param>
+        /// <param name="destinationPath"> Remote destination path including file name. </param>
+        /// <returns> Returns true if successful, false if not. </returns>
         public bool Put(string handle, string sourcePath, string destinationPath)
         {
             CommunicationInstance instance = GetInstance(handle);
             return instance != null && instance.Communication.Put(ResolvePath(sourcePath), destinationPath);
         }
 
+        /// <summary>
+        /// Gets a remote file from the IED.
+        /// </summary>
+        /// <param name="handle"> Connection handle given to Open. </param>
+        /// <param name="sourcePath"> Remote source file path. </param>
+        /// <param name="destinationPath"> Local destination path. </param>
+        /// <returns> Returns true if successful, false if not. </returns>
         public bool Get(string handle, string sourcePath, string destinationPath)
         {
             CommunicationInstance instance = GetInstance(handle);
             return instance != null && instance.Communication.Get(sourcePath, ResolvePath(destinationPath));
         }
 
+        /// <summary>
+        /// Makes a remote folder.
+        /// </summary>
+        /// <param name="handle"> Connection handle given to Open. </param>
+        /// <param name="folderPath"> Remote folder path. </param>
+        /// <returns> Returns true if successful, false if not. </returns>
         public bool MkDir(string handle, string folderPath)
         {
             CommunicationInstance instance = GetInstance(handle);
             return instance != null && instance.Communication.MkDir(folderPath);
         }
 
+        /// <summary>
+        /// Checks that a remote file or folder exists.
+        /// </summary>
+        /// <param name="handle"> Connection handle given to Open. </param>
+        /// <param name="path"> Remote file or folder path. </param>
+        /// <returns> Returns true if it exists, false if not. </returns>
         public bool Exist(string handle, string path)
         {
             CommunicationInstance instance = GetInstance(handle);
             return instance != null && instance.Communication.Exist(path);
         }
 
+        /// <summary>
+        /// Deletes remote files or a folder with its contents.
+        /// </summary>
+        /// <param name="handle"> Connection handle given to Open. </param>
+        /// <param name="path"> Remote file, pattern or folder path. </param>
+        /// <returns> Returns true if successful, false if not. </returns>
         public bool Delete(string handle, string path)
         {
             CommunicationInstance instance = GetInstance(handle);
             return instance != null && instance.Communication.Delete(path);
         }
 
+        /// <summary>
+        /// Renames a remote file or folder.
+        /// </summary>
+        /// <param name="handle"> Connection handle given to Open. </param>
+        /// <param name="oldPath"> Remote path of the file or folder. </param>
+        /// <param name="newName"> New name, without the path. </param>
+        /// <returns> Returns true if successful, false if not. </returns>
         public bool Rename(string handle, string oldPath, string newName)
         {
             CommunicationInstance instance = GetInstance(handle);
@@ -230,6 +332,9 @@ namespace TigerLoaderCore.MainCore
         /// <summary>
         /// Reports the entries of a remote folder, one line each.
         /// </summary>
+        /// <param name="handle"> Connection handle given to Open. </param>
+        /// <param name="path"> Remote folder path. </param>
+        /// <returns> Returns true if successful, false if not. </returns>
         public bool Dir(string handle, string path)
         {
             CommunicationInstance instance = GetInstance(handle);
@@ -255,6 +360,9 @@ namespace TigerLoaderCore.MainCore
         /// <summary>
         /// Reads a data point and reports its value.
         /// </summary>
+        /// <param name="handle"> Connection handle given to Open. </param>
+        /// <param name="dataPoint"> Data point, such as LD0/LLN0$Mod$stVal. </param>
+        /// <returns> Returns true if successful, false if not. </returns>
         public bool Read(string handle, string dataPoint)
         {
             CommunicationInstance instance = GetInstance(handle);
@@ -265,6 +373,13 @@ namespace TigerLoaderCore.MainCore
             return true;
         }
 
+        /// <summary>
+        /// Writes a value to a data point.
+        /// </summary>
+        /// <param name="handle"> Connection handle given to Open. </param>
+        /// <param name="dataPoint"> Data point, such as LD0/LLN0$Mod$stVal. </param>
+        /// <param name="value"> Value to write. </param>
+        /// <returns> Returns true if successful, false if not. </returns>
         public bool Write(string handle, string dataPoint, string value)
         {
             CommunicationInstance instance = GetInstance(handle);
@@ -279,6 +394,8 @@ namespace TigerLoaderCore.MainCore
         /// Puts every FILE of the update instructions to the IED. flash.txt is made first from the
         /// order number and plus codes, eeprom7.txt from the product info or taken from SetEeprom.
         /// </summary>
+        /// <param name="handle"> Connection handle given to Open. </param>
+        /// <returns> Returns true if successful, false if not. </returns>
         public bool FwUpdate(string handle)
         {
             try
@@ -301,12 +418,15 @@ namespace TigerLoaderCore.MainCore
                     if (!Path.IsPathRooted(localPath))
                         localPath = Path.Combine(folder, localPath);
                     string remoteName = Path.GetFileName(file.RemoteFilePath).ToLowerInvariant();
+                    // Generated content goes into a temporary file; the package's files stay as they are.
+                    string generated = null;
 
                     if (remoteName == "flash.txt")
                     {
                         if (string.IsNullOrEmpty(m_ordNum))
                             throw new Exception("Order number not set for flash.txt.");
                         string log;
+                        generated = localPath = Path.GetTempFileName();
                         FlashGenerator.SaveFlash(localPath, m_ordNum, m_plusCodes, out log);
                         ReportInfo(log);
                     }
@@ -315,14 +435,25 @@ namespace TigerLoaderCore.MainCore
                         if (m_eeprom != null)
                             localPath = m_eeprom;
                         else if (m_prodInfo != null)
+                        {
+                            generated = localPath = Path.GetTempFileName();
                             EepromGenerator.SaveEeprom7(localPath, m_prodInfo);
+                        }
                         else
                             throw new Exception("Neither product info nor EEPROM file set for eeprom7.txt.");
                         ReportInfo("EEPROM content for " + file.RemoteFilePath + ": " + File.ReadAllBytes(localPath).Length + " bytes.");
                     }
 
-                    if (!instance.Communication.Put(localPath, file.RemoteFilePath))
-                        throw new Exception(string.Format("Failed to put {0} to {1}.", localPath, file.RemoteFilePath));
+                    try
+                    {
+                        if (!instance.Communication.Put(localPath, file.RemoteFilePath))
+                            throw new Exception(string.Format("Failed to put {0} to {1}.", localPath, file.RemoteFilePath));
+                    }
+                    finally
+                    {
+                        if (generated != null)
+                            File.Delete(generated);
+                    }
                     if (m_reportFwUpdateProgress && UpdateProgressEvent != null)
                         UpdateProgressEvent((i + 1) * 100 / update.Files.Count);
                 }

@@ -1,5 +1,3 @@
-using System.Xml.Serialization;
-
 namespace TigerLoaderCore.Configuration.Objects
 {
     /// <summary>
@@ -7,6 +5,7 @@ namespace TigerLoaderCore.Configuration.Objects
     /// </summary>
     public class Configuration
     {
+        #region Properties
         public DataPoints DataPoints { get; set; }
         public DriveLetters DriveLetters { get; set; }
         public FileNames FileNames { get; set; }
@@ -20,5 +19,6 @@ namespace TigerLoaderCore.Configuration.Objects
         public Timeouts Timeouts { get; set; }
         public UCP UCP { get; set; }
         public WaitingTimes WaitingTimes { get; set; }
+        #endregion
     }
 }

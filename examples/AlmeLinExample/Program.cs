@@ -24,7 +24,7 @@ namespace AlmeLinExample
             LoggingManager.Recipients = new List<string> { "support@example.com" };
 
             Application.EnableVisualStyles();
-            Form form = new Form { Text = "AlmeLin example", Width = 900, Height = 620 };
+            Form form = new Form { Text = "AlmeLin example", Width = 900, Height = 760 };
 
             NICView nicView = new NICView { Dock = DockStyle.Top };
             IEDModeView modeView = new IEDModeView { Dock = DockStyle.Top };
@@ -32,7 +32,8 @@ namespace AlmeLinExample
             form.Controls.Add(releaseNotes);
             form.Controls.Add(modeView);
             form.Controls.Add(nicView);
-            nicView.InitializeNICManagement();
+            // Filled once the form is shown, so the details grid takes the shown layout.
+            form.Shown += (sender, e) => nicView.InitializeNICManagement();
 
             string updates = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Updates") + Path.DirectorySeparatorChar;
             UpdateManager updateManager = new UpdateManager("TigerLoader", "TigerLoader.exe", "TigerLoader", updates, new Version(1, 1, 0, 0), "x86");

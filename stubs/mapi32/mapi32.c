@@ -2,7 +2,9 @@
  * Stand-in for the machine's mail client behind Simple MAPI (mapi32.dll), for Mono on Linux.
  * MAPISendMail writes each message, with its recipients, subject, body and attachment paths,
  * into a new file in the folder that the environment setting TIGERLOADER_MAIL_DIR names, and
- * answers success; without that folder it answers MAPI_E_FAILURE.
+ * answers success. A message with no recipients is refused with MAPI_E_INVALID_RECIPS, one whose
+ * attachment file does not exist with MAPI_E_ATTACHMENT_NOT_FOUND; without the folder it
+ * answers MAPI_E_FAILURE.
  *
  *     gcc -shared -fPIC -o libmapi32.so mapi32.c
  *
@@ -16,6 +18,8 @@
 
 #define SUCCESS_SUCCESS 0
 #define MAPI_E_FAILURE 2
+#define MAPI_E_ATTACHMENT_NOT_FOUND 11
+#define MAPI_E_INVALID_RECIPS 25
 
 typedef struct {
     int32_t reserved;
@@ -61,7 +65,14 @@ uint32_t MAPISendMail(void *session, void *ui_param, MapiMessage *message, uint3
     int i;
 
     (void)session; (void)ui_param; (void)flags; (void)reserved;
-    if (!folder || !message)
+    if (!message)
+        return MAPI_E_FAILURE;
+    if (message->recip_count <= 0)
+        return MAPI_E_INVALID_RECIPS;
+    for (i = 0; i < message->file_count; i++)
+        if (!message->files[i].path_name || access(message->files[i].path_name, R_OK) != 0)
+            return MAPI_E_ATTACHMENT_NOT_FOUND;
+    if (!folder)
         return MAPI_E_FAILURE;
     snprintf(path, sizeof path, "%s/mail-%ld-%d-%d.txt", folder, (long)time(NULL), (int)getpid(), ++count);
     out = fopen(path, "w");

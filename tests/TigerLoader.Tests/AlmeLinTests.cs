@@ -60,6 +60,9 @@ namespace TigerLoader.Tests
                 ILogger console = LoggingManager.GetLogger(typeof(CommandLineLogger));
                 console.Log(new DebugLogEvent("debug"));
                 Assert.Single(console.LoggedEvents);
+                // Through LoggerReporter the source is still the method that logged.
+                LoggerReporter.LogDebug(console, "reported");
+                Assert.EndsWith(".LoggersKeepEventsAtOrAboveTheirLevel", console.LoggedEvents[1].Source);
 
                 SetUpLogging(LoggerType.FileLogger, LogEventType.DEBUG);
                 Assert.Throws<Exception>(() => LoggingManager.GetLogger(typeof(DebugLogger)));
@@ -74,15 +77,20 @@ namespace TigerLoader.Tests
                 SetUpLogging(LoggerType.DebugLogger, LogEventType.INFO);
                 ILogger logger = LoggingManager.GetLogger(typeof(AlmeLinTests));
                 logger.Log(new InfoLogEvent("saved info"));
-                logger.Log(new ErrorLogEvent("saved error", new Exception("cause")));
+                Exception cause;
+                try { throw new InvalidOperationException("cause"); }
+                catch (Exception ex) { cause = ex; }
+                logger.Log(new ErrorLogEvent("saved error", cause));
                 LoggingManager.Save(folder.File("log.xml"));
 
                 ILogger opened = LoggingManager.Open(folder.File("log.xml")).Single(l => l.SourceType == typeof(AlmeLinTests).ToString());
                 Assert.Equal(LoggerType.DebugLogger, opened.Type);
                 Assert.Equal(LogEventType.INFO, opened.LogLevel);
-                Assert.Equal(logger.LoggedEvents.Select(e => e.ToString()), opened.LoggedEvents.Select(e => e.ToString()));
+                Assert.Equal(logger.LoggedEvents.Select(e => e.Source + e.Description), opened.LoggedEvents.Select(e => e.Source + e.Description));
                 Assert.IsType<ErrorLogEvent>(opened.LoggedEvents[1]);
-                Assert.Equal("cause", opened.LoggedEvents[1].Exception.Message);
+                // The whole exception text: its type, message and stack trace.
+                Assert.Equal(cause.ToString(), opened.LoggedEvents[1].Exception.Message);
+                Assert.Contains("SavedLogOpensWithTheSameEvents", opened.LoggedEvents[1].Exception.Message);
                 Assert.Equal(logger.LoggedEvents[0].Timestamp, opened.LoggedEvents[0].Timestamp);
             }
         }
@@ -99,6 +107,8 @@ namespace TigerLoader.Tests
                 LoggingManager.Recipients = new List<string> { "support@example.com" };
                 string attachment = folder.File("log.xml", "<Loggers />");
                 LoggingManager.Send("TigerLoader", new List<string> { attachment });
+                Assert.Contains("MAPI_E_ATTACHMENT_NOT_FOUND", Assert.Throws<Exception>(() =>
+                    LoggingManager.Send("TigerLoader", new List<string> { folder.File("missing.xml") })).Message);
 
                 string mail = File.ReadAllText(Directory.GetFiles(folder.Path, "mail-*").Single());
                 Assert.Contains("To: support@example.com <SMTP:support@example.com>", mail);
@@ -153,6 +163,8 @@ namespace TigerLoader.Tests
             Assert.False(MACUtils.IsValidMAC("001A2B3C4D5E", true));
             Assert.True(MACUtils.IsValidMAC("001A2B3C4D5E", false));
             Assert.False(MACUtils.IsValidMAC("00-1A-2B", false));
+            Assert.False(MACUtils.IsValidMAC("02-4F-A1-9C-00-7E-99", true));
+            Assert.False(MACUtils.IsValidMAC("x001A2B3C4D5E", false));
 
             Assert.Equal("1023 Bytes", FileSizeConverter.ToFileSize(1023));
             Assert.Equal("1.5 KB", FileSizeConverter.ToFileSize(1536).Replace(',', '.'));

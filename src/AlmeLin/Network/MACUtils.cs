@@ -16,7 +16,7 @@ namespace AlmeLin.Network
 		public static bool IsValidMAC(string macAddress, bool hyphensRequired)
 		{
 			// Initially try with hyphens as separators
-			Regex r = new Regex(@"([0-9a-fA-F][0-9a-fA-F]-){5}([0-9a-fA-F][0-9a-fA-F])", RegexOptions.IgnoreCase);
+			Regex r = new Regex(@"^([0-9a-fA-F][0-9a-fA-F]-){5}([0-9a-fA-F][0-9a-fA-F])$", RegexOptions.IgnoreCase);
 			// Group 0 is the whole match and is an empty string when nothing matched, so its
 			// length decides the result. A null string makes Match throw.
 			Match m = r.Match(macAddress);
@@ -33,7 +33,7 @@ namespace AlmeLin.Network
 			else
 			{
 				// Try without hyphens as separators
-				r = new Regex(@"([0-9a-fA-F][0-9a-fA-F]){5}([0-9a-fA-F][0-9a-fA-F])", RegexOptions.IgnoreCase);
+				r = new Regex(@"^([0-9a-fA-F][0-9a-fA-F]){5}([0-9a-fA-F][0-9a-fA-F])$", RegexOptions.IgnoreCase);
 				m = r.Match(macAddress);
 				result = m.Groups[0].Value;
 				// 12 = six hex pairs with no separators.

@@ -39,7 +39,7 @@ namespace AlmeLin.Logging.Helpers
                     eventElement.SetAttribute("Source", logEvent.Source ?? string.Empty);
                     eventElement.SetAttribute("Description", logEvent.Description);
                     if (logEvent.Exception != null)
-                        eventElement.SetAttribute("Exception", logEvent.Exception.Message);
+                        eventElement.SetAttribute("Exception", logEvent.Exception.ToString());
                     loggerElement.AppendChild(eventElement);
                 }
                 root.AppendChild(loggerElement);

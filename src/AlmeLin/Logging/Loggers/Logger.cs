@@ -33,7 +33,13 @@ namespace AlmeLin.Logging.Loggers
             if ((int)logEvent.Type > (int)LogLevel)
                 return;
             if (string.IsNullOrEmpty(logEvent.Source))
-                logEvent.Source = StringFactory.GetSourceString(SourceType, new StackFrame(1).GetMethod().Name);
+            {
+                // The source is the method that logged the event, past LoggerReporter's own frames.
+                int frame = 1;
+                while (new StackFrame(frame).GetMethod().DeclaringType == typeof(LoggerReporter))
+                    frame++;
+                logEvent.Source = StringFactory.GetSourceString(SourceType, new StackFrame(frame).GetMethod().Name);
+            }
             LoggedEvents.Add(logEvent);
             Write(logEvent);
             if (Logged != null)

@@ -56,18 +56,15 @@ namespace TigerLoaderCoreUtils
 
         private static string GetValue(IEDInfoManager infoManager, InfoName name, bool required)
         {
-            if (required)
+            // A required (EEPROM) value is looked for among the CPU entries first.
+            InfoCategory[] categories = required ? new[] { InfoCategory.CPU, InfoCategory.All } : new[] { InfoCategory.All };
+            foreach (InfoCategory category in categories)
             {
-                foreach (IEDInfo info in infoManager.GetIEDInfos(InfoCategory.CPU))
+                foreach (IEDInfo info in infoManager.GetIEDInfos(category))
                 {
                     if (info.Info == name)
                         return info.Value;
                 }
-            }
-            foreach (IEDInfo info in infoManager.GetIEDInfos(InfoCategory.All))
-            {
-                if (info.Info == name)
-                    return info.Value;
             }
             if (required)
                 throw new Exception(name.ToString() + " not found.");

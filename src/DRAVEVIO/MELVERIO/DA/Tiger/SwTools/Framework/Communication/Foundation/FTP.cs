@@ -254,33 +254,31 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Foundation
                 bool write = operation == FileOperation.Write;
                 try
                 {
-                    using (data)
-                    using (local)
+                    try
                     {
-                        Stream source = write ? local : data;
-                        Stream target = write ? data : local;
-                        long total = write ? local.Length : -1;
-                        byte[] buffer = new byte[16384];
-                        long done = 0;
-                        int count;
-                        while ((count = source.Read(buffer, 0, buffer.Length)) > 0)
+                        using (data)
+                        using (local)
                         {
-                            target.Write(buffer, 0, count);
-                            done += count;
-                            if (StatusEvent != null)
-                                StatusEvent(this, new StatusEventArgs(parameters.RemoteFilePath, operation, done, total));
+                            Stream source = write ? local : data;
+                            Stream target = write ? data : local;
+                            long total = write ? local.Length : -1;
+                            byte[] buffer = new byte[16384];
+                            long done = 0;
+                            int count;
+                            while ((count = source.Read(buffer, 0, buffer.Length)) > 0)
+                            {
+                                target.Write(buffer, 0, count);
+                                done += count;
+                                if (StatusEvent != null)
+                                    StatusEvent(this, new StatusEventArgs(parameters.RemoteFilePath, operation, done, total));
+                            }
                         }
                     }
-                }
-                catch (Exception ex)
-                {
-                    Log("Transfer failed: " + ex.Message);
-                    status = FileOperationStatus.Failed;
-                }
-                // The final reply comes also after a failed copy, so the next command gets its own.
-                try
-                {
-                    Expect(ReadReply(), 226);
+                    finally
+                    {
+                        // The final reply comes also after a failed copy, so the next command gets its own.
+                        Expect(ReadReply(), 226);
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -291,7 +289,7 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Foundation
                 {
                     m_idle.Set();
                 }
-                RaiseFileOperationReady(operation == FileOperation.Write
+                RaiseFileOperationReady(write
                     ? new FileOperationReadyEventArgs(parameters.LocalFilePath, parameters.RemoteFilePath, operation, status)
                     : new FileOperationReadyEventArgs(parameters.RemoteFilePath, parameters.LocalFilePath, operation, status));
             });

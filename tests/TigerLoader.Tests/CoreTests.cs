@@ -15,7 +15,7 @@ namespace TigerLoader.Tests
 
         private static CoreFacade NewCore(List<string> events)
         {
-            string root = Device.Root;
+            Assert.True(Directory.Exists(Device.Root));
             var core = new CoreFacade();
             core.ReportEventEvent += events.Add;
             core.ClearReport();
@@ -170,8 +170,6 @@ namespace TigerLoader.Tests
                 File.WriteAllText(folder.File("script.txt"),
                     "[Commands]\n" + OpenAdmin + "\nMkDir \"ied\" \"/fw\"\nFwUpdate \"ied\"\nClose \"ied\"\n" +
                     "[PlusCodeRules]\nB01=\"LD0.B=1\"\n[ProductConfigurationRules]\nFW**=\"LD0.O=1\"=\"order\"\n");
-                Directory.CreateDirectory(Path.Combine(Device.Root, "fw"));
-                Directory.Delete(Path.Combine(Device.Root, "fw"));
 
                 var events = new List<string>();
                 CoreFacade core = NewCore(events);

@@ -19,7 +19,7 @@ namespace TigerLoader.Tests
     {
         private static IFTP Connect(bool acceptCertificate)
         {
-            string root = Device.Root;
+            Assert.True(Directory.Exists(Device.Root));
             IFTP ftp = CommunicationManager.CreateFTPCommunication("test", new FTPSettings(Device.Host, SecurityMode.ExplicitSSL));
             ftp.CertificateValidationEvent += (s, e) =>
             {

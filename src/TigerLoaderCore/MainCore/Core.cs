@@ -420,32 +420,31 @@ namespace TigerLoaderCore.MainCore
                     string remoteName = Path.GetFileName(file.RemoteFilePath).ToLowerInvariant();
                     // Generated content goes into a temporary file; the package's files stay as they are.
                     string generated = null;
-
-                    if (remoteName == "flash.txt")
-                    {
-                        if (string.IsNullOrEmpty(m_ordNum))
-                            throw new Exception("Order number not set for flash.txt.");
-                        string log;
-                        generated = localPath = Path.GetTempFileName();
-                        FlashGenerator.SaveFlash(localPath, m_ordNum, m_plusCodes, out log);
-                        ReportInfo(log);
-                    }
-                    else if (remoteName == "eeprom7.txt")
-                    {
-                        if (m_eeprom != null)
-                            localPath = m_eeprom;
-                        else if (m_prodInfo != null)
-                        {
-                            generated = localPath = Path.GetTempFileName();
-                            EepromGenerator.SaveEeprom7(localPath, m_prodInfo);
-                        }
-                        else
-                            throw new Exception("Neither product info nor EEPROM file set for eeprom7.txt.");
-                        ReportInfo("EEPROM content for " + file.RemoteFilePath + ": " + File.ReadAllBytes(localPath).Length + " bytes.");
-                    }
-
                     try
                     {
+                        if (remoteName == "flash.txt")
+                        {
+                            if (string.IsNullOrEmpty(m_ordNum))
+                                throw new Exception("Order number not set for flash.txt.");
+                            string log;
+                            generated = localPath = Path.GetTempFileName();
+                            FlashGenerator.SaveFlash(localPath, m_ordNum, m_plusCodes, out log);
+                            ReportInfo(log);
+                        }
+                        else if (remoteName == "eeprom7.txt")
+                        {
+                            if (m_eeprom != null)
+                                localPath = m_eeprom;
+                            else if (m_prodInfo != null)
+                            {
+                                generated = localPath = Path.GetTempFileName();
+                                EepromGenerator.SaveEeprom7(localPath, m_prodInfo);
+                            }
+                            else
+                                throw new Exception("Neither product info nor EEPROM file set for eeprom7.txt.");
+                            ReportInfo("EEPROM content for " + file.RemoteFilePath + ": " + File.ReadAllBytes(localPath).Length + " bytes.");
+                        }
+
                         if (!instance.Communication.Put(localPath, file.RemoteFilePath))
                             throw new Exception(string.Format("Failed to put {0} to {1}.", localPath, file.RemoteFilePath));
                     }

@@ -160,9 +160,8 @@ namespace TigerLoaderCoreUtils
                     File.Delete(fileName);
                 }
 
-                StreamWriter writer = File.CreateText(fileName);
-                writer.Write(m_content);
-                writer.Close();
+                using (StreamWriter writer = File.CreateText(fileName))
+                    writer.Write(m_content);
             }
             catch (Exception ex)
             {
@@ -332,26 +331,24 @@ namespace TigerLoaderCoreUtils
                 StringBuilder sb = new StringBuilder();
 
                 // This overload only returns the text and leaves m_content unchanged.
-                FileStream fs = new FileStream(filePath,FileMode.Open, FileAccess.Read);
-                StreamReader sw = new StreamReader(fs);
-
-                while (!sw.EndOfStream)
+                using (FileStream fs = new FileStream(filePath,FileMode.Open, FileAccess.Read))
+                using (StreamReader sw = new StreamReader(fs))
                 {
-                    // Blank lines are counted too, so the reported line number matches the file.
-                    ln++;
-                    string value = sw.ReadLine();
-
-                    // Blank lines are dropped, and the remaining lines are rejoined with
-                    // Environment.NewLine.
-                    if (value.Length != 0)
+                    while (!sw.EndOfStream)
                     {
-                        // add to list
-                        sb.AppendLine(value);
+                        // Blank lines are counted too, so the reported line number matches the file.
+                        ln++;
+                        string value = sw.ReadLine();
+
+                        // Blank lines are dropped, and the remaining lines are rejoined with
+                        // Environment.NewLine.
+                        if (value.Length != 0)
+                        {
+                            // add to list
+                            sb.AppendLine(value);
+                        }
                     }
                 }
-
-                sw.Close();
-                fs.Close();
 
                 log += "Flash content parsed successfully.\n";
                 return sb.ToString();
@@ -504,9 +501,10 @@ namespace TigerLoaderCoreUtils
         /// </summary>
         public static void Reset()
         {
-            // _writeDataPoint and _writeValue are not cleared here.
             m_content = string.Empty;
             _orderCodeDataPoint = string.Empty;
+            _writeDataPoint = string.Empty;
+            _writeValue = string.Empty;
         }
 
         #endregion

@@ -174,10 +174,16 @@ namespace TigerLoaderCoreUtils
                     return InfoName.TestDate;
                 if (info.Equals(InfoName.MAC1.ToString()))
                     return InfoName.MAC1;
-                // ID, Description, LN and Connection have no branch here, so a saved line using
-                // one of them cannot be reloaded and throws.
                 if (info.Equals(InfoName.MAC2.ToString()))
                     return InfoName.MAC2;
+                if (info.Equals(InfoName.ID.ToString()))
+                    return InfoName.ID;
+                if (info.Equals(InfoName.Description.ToString()))
+                    return InfoName.Description;
+                if (info.Equals(InfoName.LN.ToString()))
+                    return InfoName.LN;
+                if (info.Equals(InfoName.Connection.ToString()))
+                    return InfoName.Connection;
                 throw new Exception(info + " not supported.");
             }
             catch (Exception ex)

@@ -150,18 +150,18 @@ namespace TigerLoaderCoreUtils
             try
             {
                 m_IEDInfos.Clear();
-                FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read);
-                StreamReader reader = new StreamReader(fs);
-                while (!reader.EndOfStream)
+                using (FileStream fs = new FileStream(filePath, FileMode.Open, FileAccess.Read))
+                using (StreamReader reader = new StreamReader(fs))
                 {
-                    string line = reader.ReadLine();
-                    // Blank lines are skipped, but a line holding only spaces is still parsed and
-                    // fails the piece count.
-                    if (line.Length != 0)
-                        m_IEDInfos.Add(ParseIEDInfo(line));
+                    while (!reader.EndOfStream)
+                    {
+                        string line = reader.ReadLine();
+                        // Blank lines are skipped, but a line holding only spaces is still parsed and
+                        // fails the piece count.
+                        if (line.Length != 0)
+                            m_IEDInfos.Add(ParseIEDInfo(line));
+                    }
                 }
-                reader.Close();
-                fs.Close();
             }
             catch (Exception ex)
             {

@@ -18,6 +18,7 @@ namespace TigerLoader.Tests
             Assert.True(Directory.Exists(Device.Root));
             var core = new CoreFacade();
             core.ReportEventEvent += events.Add;
+            core.AcceptSSLCertificateEvent += args => args.Valid = true;
             core.ClearReport();
             Assert.True(core.SetIP(Device.Host));
             return core;
@@ -56,8 +57,9 @@ namespace TigerLoader.Tests
 
                 Assert.Equal("hello device", File.ReadAllText(folder.File("back.txt")));
                 Assert.Equal("hello device", File.ReadAllText(folder.File("win.txt")));
-                // A wildcard Delete removes every file of the folder, whatever the pattern.
-                Assert.Empty(Directory.GetFileSystemEntries(Path.Combine(Device.Root, "script")));
+                // A wildcard Delete removes only the files that match the pattern.
+                Assert.Equal(new[] { "renamed.txt", "win.txt" },
+                    Directory.GetFileSystemEntries(Path.Combine(Device.Root, "script")).Select(Path.GetFileName).OrderBy(n => n));
                 Assert.Contains(events, e => e.Contains("12 ") && e.Contains("hello.txt"));
                 Assert.Equal("13/13", core.GetScriptExecutionStatus());
             }
@@ -118,6 +120,12 @@ namespace TigerLoader.Tests
             Assert.Equal("CN=IED stand-in", subject);
             Assert.False(core.SSLCertificateValid);
             Assert.Contains(events, e => e.Contains("Warning: SSL certificate is not valid."));
+
+            // With no handler to accept it, the certificate is refused.
+            var unattended = new CoreFacade();
+            Assert.True(unattended.SetIP(Device.Host));
+            Assert.False(unattended.ExecuteCommand(OpenAdmin));
+            Assert.False(unattended.SSLCertificateValid);
         }
 
         [Fact]
@@ -250,6 +258,11 @@ namespace TigerLoader.Tests
                 Assert.False(core.ExecuteScript(Script(folder, "SetOrdNum \"Y\"")));
                 Assert.Equal(string.Empty, core.GetScriptExecutionStatus());
                 Assert.DoesNotContain("Set order number: Y", core.GetReport());
+
+                // A second script file is parsed and run, not the first one again.
+                core.AbortScriptExecution = false;
+                Assert.True(core.ExecuteScript(folder.File("second.txt", "[Commands]\nSetOrdNum \"B\"\n")));
+                Assert.Contains("1/1 SetOrdNum \"B\" ... OK", core.GetReport());
             }
         }
 

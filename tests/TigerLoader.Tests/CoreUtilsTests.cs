@@ -134,11 +134,13 @@ namespace TigerLoader.Tests
                 var manager = new IEDInfoManager();
                 manager.AddIEDInfo(new IEDInfo(InfoName.SerialNumber, InfoCategory.CPU, "LD0.Ser", "T1"));
                 manager.AddIEDInfo(new IEDInfo(InfoName.ModuleBOM, InfoCategory.Slot3XGGIO100, "LD3.BOM", "No such variable."));
+                manager.AddIEDInfo(new IEDInfo(InfoName.ID, InfoCategory.LHMI, "LD1.ID", "ID7"));
                 manager.SaveIEDInfosToFile(folder.File("infos.txt"));
 
                 var loaded = new IEDInfoManager();
                 loaded.ParseIEDInfosFromFile(folder.File("infos.txt"));
                 Assert.Equal("T1", loaded.GetIEDInfo("LD0.Ser").Value);
+                Assert.Equal(InfoName.ID, loaded.GetIEDInfo("LD1.ID").Info);
                 Assert.Single(loaded.GetIEDInfos(InfoCategory.Slot3XGGIO100));
                 Assert.True(loaded.InfosAvailable(InfoCategory.CPU));
                 Assert.False(loaded.InfosAvailable(InfoCategory.Slot3XGGIO100));

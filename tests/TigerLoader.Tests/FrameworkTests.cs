@@ -138,16 +138,17 @@ namespace TigerLoader.Tests
             using (var folder = new TestFolder())
             {
                 folder.File("a.txt", "12345");
+                folder.File("readme", "no extension");
                 Directory.CreateDirectory(folder.File("sub"));
                 var explorer = new LocalFileSystemExplorer();
                 Assert.Equal(new[] { folder.File("sub") }, explorer.GetDirectories(folder.Path));
-                Assert.Equal(new[] { folder.File("a.txt") }, explorer.GetFiles(folder.Path));
+                Assert.Equal(new[] { folder.File("a.txt"), folder.File("readme") }, explorer.GetFiles(folder.Path).OrderBy(f => f));
                 Assert.True(explorer.FileExists(folder.File("a.txt")));
                 Assert.False(explorer.DirectoryExists(folder.File("a.txt")));
-                var details = explorer.GetFileDetails(folder.Path);
-                Assert.Single(details);
+                var details = explorer.GetFileDetails(folder.Path).OrderBy(d => d.FilePath).ToList();
+                Assert.Equal(2, details.Count);
                 Assert.Equal(5, details[0].Size);
-                Assert.False(details[0].IsDirectory);
+                Assert.All(details, d => Assert.False(d.IsDirectory));
             }
         }
     }

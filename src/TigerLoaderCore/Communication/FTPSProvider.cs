@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using TigerLoaderCore.IO;
 using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Interfaces;
@@ -143,6 +144,8 @@ namespace TigerLoaderCore.Communication
                 // Only the IP is taken from the caller's settings here, and explicit TLS is fixed.
                 // User name and password are used later, at login.
                 m_iSettings = new DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Settings.FTPSettings(m_settings.IP, SecurityMode.ExplicitSSL);
+                if (m_connection != null)
+                    Close();
                 m_connection = CommunicationManager.CreateFTPCommunication(Handle, m_iSettings);
                 ReportInfo(string.Format("FTPS communication created."));
 
@@ -542,9 +545,8 @@ namespace TigerLoaderCore.Communication
                 }
                 else if (path.Contains(m_asteriskChar.ToString()))
                 {
-                    // Only the directory part is passed on and the pattern itself is not applied.
-                    // Every entry containing a dot in that directory is deleted.
-                    return DeleteFiles(Path.GetDirectoryName(path));
+                    // Only the entries of that directory that match the pattern are deleted.
+                    return DeleteFiles(Path.GetDirectoryName(path), Path.GetFileName(path));
                 }
                 else
                 {
@@ -793,8 +795,9 @@ namespace TigerLoaderCore.Communication
         /// Delete multiple files.
         /// </summary>
         /// <param name="path"> Remote directory path. </param>
+        /// <param name="pattern"> File name pattern, '*' standing for any characters. </param>
         /// <returns> Returns true if successful, false if not. </returns>
-        private bool DeleteFiles(string path)
+        private bool DeleteFiles(string path, string pattern)
         {
             try
             {
@@ -804,8 +807,8 @@ namespace TigerLoaderCore.Communication
                 foreach (var content in directoryContent)
                 {
                     // Names without a dot are skipped, so subdirectories stay in place, and so do
-                    // files without an extension.
-                    if (content.Contains("."))  // Probably a file, but is not guaranteed.
+                    // files without an extension and names that the pattern does not match.
+                    if (content.Contains(".") && Regex.IsMatch(content, "^" + Regex.Escape(pattern).Replace(@"\*", ".*") + "$"))  // Probably a file, but is not guaranteed.
                     {
                         string file = Path.Combine(path, content);
                         if (!DeleteFile(file))

@@ -88,6 +88,8 @@ namespace TigerLoaderCore.Communication
                 }
                 m_settings = (MMSSettings)settings;
                 
+                if (m_connection != null)
+                    Close();
                 // The OTP flag is handed to the connection as is; no one-time password is created
                 // in this provider.
                 m_connection = new MMSUtils.MMSConnection(m_settings.ServerName, m_settings.IP, m_settings.Password, m_settings.MMSTimeout, m_settings.UseOTP);

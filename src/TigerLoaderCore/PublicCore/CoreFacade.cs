@@ -14,6 +14,7 @@ namespace TigerLoaderCore.PublicCore
 		private Core m_core;
 		private ScriptParser m_SP;
 		private CommandManager m_commandManager;
+		private string m_scriptFilePath;
 		private string m_executionStatus = string.Empty;
         private const string m_okResultText = "OK";
         private const string m_failedResultText = "FAILED";
@@ -32,9 +33,9 @@ namespace TigerLoaderCore.PublicCore
             m_core.ReportEventEvent += new Core.ReportEventEventHandler(m_core_ReportEventEvent);
             m_core.AcceptSSLCertificateEvent += new Core.AcceptSSLCertificateEventHandler(m_core_AcceptSSLCertificateEvent);
 
-            MethodInfo[] methodInfos = m_core.GetType().GetMethods();
-            m_methods = new MethodInfo[methodInfos.Length - 4];
-            for (int i = 0; i < (methodInfos.Length - 4); i++)
+            MethodInfo[] methodInfos = m_core.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+            m_methods = new MethodInfo[methodInfos.Length];
+            for (int i = 0; i < methodInfos.Length; i++)
                 m_methods[i] = methodInfos[i];
 
             InitializeSupportedCommands();
@@ -42,7 +43,7 @@ namespace TigerLoaderCore.PublicCore
 
         public ScriptParser ScriptParser
         {
-            set { m_SP = value; }
+            set { m_SP = value; m_scriptFilePath = null; }
         }
         public CommandManager CommandManager
         {
@@ -268,6 +269,9 @@ namespace TigerLoaderCore.PublicCore
 
                 m_SP = new ScriptParser();
                 m_SP.ParseScriptFile(filePath);
+                m_scriptFilePath = filePath;
+                PlusCodeRuleManager.Reset();
+                ProductConfigurationRuleManager.Reset();
 
                 ReportInfo(string.Format("Script file {0} parsed successfully.", 
                     filePath)
@@ -323,6 +327,7 @@ namespace TigerLoaderCore.PublicCore
             }
             catch (Exception e)
             {
+                m_SP = null;
                 ReportError(e.Message);
                 return false;
             }
@@ -473,7 +478,7 @@ namespace TigerLoaderCore.PublicCore
                 FileInfo fi = new FileInfo(scriptFilePath);
                 m_core.Base("sw", fi.DirectoryName);
 
-                if (m_SP == null)
+                if (m_SP == null || (m_scriptFilePath != null && m_scriptFilePath != scriptFilePath))
                 {
                     if (!ParseScriptFile(scriptFilePath))
                         throw new Exception("Failed to parse script file.");
@@ -530,6 +535,8 @@ namespace TigerLoaderCore.PublicCore
 
         public string GetLastEvent()
         {
+            if (EventStorage.Events.Count == 0)
+                return string.Empty;
             LoaderEvent loaderEvent = EventStorage.Events[EventStorage.Events.Count - 1];
             return (loaderEvent.Timestamp + " " + loaderEvent.Type + ": " + loaderEvent.Message + Environment.NewLine);
         }
@@ -960,7 +967,7 @@ namespace TigerLoaderCore.PublicCore
                 args.Valid = arguments.Valid;
                 return;
             }
-            args.Valid = true;
+            args.Valid = false;
         }
 
     }

@@ -146,9 +146,8 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Objects
         /// </summary>
         public void Save(string filepath)
         {
-            BinaryWriter stream = new BinaryWriter(File.Open(filepath, FileMode.Create));
-            stream.Write(this.GetBytes());
-            stream.Close();
+            using (BinaryWriter stream = new BinaryWriter(File.Open(filepath, FileMode.Create)))
+                stream.Write(this.GetBytes());
         }
 
         public string FileName

@@ -27,7 +27,8 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Objects
         #region "Methods - Parsing"
         private void ParseDataFromTxtFile(string filepath)
         {
-            StreamReader readTextFile = new StreamReader(filepath);
+            // Read at once, so a line that throws below leaves no file open.
+            StringReader readTextFile = new StringReader(File.ReadAllText(filepath));
             string line = string.Empty;
 
             while ((line = readTextFile.ReadLine()) != null)

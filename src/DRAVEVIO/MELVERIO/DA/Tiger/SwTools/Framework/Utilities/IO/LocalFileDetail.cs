@@ -30,9 +30,9 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.IO
             FilePath = file.FullName;
             Size = file.Length;
             Modified = file.LastWriteTime;
-            // Directory status comes from the extension alone, so a file named "readme" gets
-            // IsDirectory true and "a.bin" gets false.
-            if (String.IsNullOrEmpty(Path.GetExtension(filePath)))
+            // Directory status comes from the file's attributes, so a file named "readme" gets
+            // IsDirectory false.
+            if ((file.Attributes & FileAttributes.Directory) == FileAttributes.Directory)
             {
                 IsDirectory = true;
             }

@@ -147,7 +147,7 @@ namespace FTPSUtils
         {
             try
             {
-                int startIndex = fileName.IndexOf('.') + 1;
+                int startIndex = fileName.LastIndexOf('.') + 1;
 
                 return fileName.Substring(startIndex, fileName.Length - startIndex);
             }
@@ -334,6 +334,7 @@ namespace FTPSUtils
                             throw new Exception("Failed to get list directory. Host response: " + exResponse.StatusDescription);
                         }
                     }
+                    throw;
                 }
 
                 if (response != null) { response.Close(); }
@@ -439,9 +440,10 @@ namespace FTPSUtils
         /// Deletes multiple files from the given path.
         /// </summary>
         /// <param name="path">File path to be deleted.</param>
+        /// <param name="extension">Extension of the files to be deleted.</param>
         /// <param name="log">Log feedback.</param>
         /// <returns>True if deleting was successful.</returns>
-        private bool DeleteFiles(string path, ref string log)
+        private bool DeleteFiles(string path, string extension, ref string log)
         {
             try
             {
@@ -454,7 +456,7 @@ namespace FTPSUtils
 
                 foreach (string item in items)
                 {
-                    if (item.Contains("."))
+                    if (item.Contains(".") && GetFileExtension(item).Equals(extension))
                     {
                         string filePath = Path.Combine(path, item);
 
@@ -802,6 +804,7 @@ namespace FTPSUtils
                             throw new Exception("Failed to get list from directory " + dir + ". Status code: " + exResponse.StatusCode + ". Host response: " + exResponse.StatusDescription);
                         }
                     }
+                    throw;
                 }
 
                 if (response != null) { response.Close(); }
@@ -855,9 +858,9 @@ namespace FTPSUtils
                 webRequest.EnableSsl = true;
                 ServicePointManager.CertificatePolicy = new TrustAllCertificatePolicy();
 
-                Stream requestStream = webRequest.GetRequestStream();
-                requestStream.Write(file, 0, file.Length);
-                requestStream.Close();
+                using (Stream requestStream = webRequest.GetRequestStream())
+                    requestStream.Write(file, 0, file.Length);
+                webRequest.GetResponse().Close();
 
                 log += " Upload succeeded.\n";
             }
@@ -910,21 +913,25 @@ namespace FTPSUtils
                 int bufferSize = 1024;
                 List<byte[]> fileList = new List<byte[]>();
 
-                while (bytesRead != 0)
+                using (WebResponse response = webRequest.GetResponse())
+                using (Stream responseStream = response.GetResponseStream())
                 {
-                    byte[] buffer = new byte[bufferSize];
-
-                    bytesRead = webRequest.GetResponse().GetResponseStream().Read(buffer, 0, buffer.Length);
-
-                    // Trim buffer to correct size
-                    if (bytesRead < bufferSize)
+                    while (bytesRead != 0)
                     {
-                        byte[] trimmedBuffer = new byte[bytesRead];
-                        Array.Copy(buffer, trimmedBuffer, trimmedBuffer.Length);
-                        buffer = trimmedBuffer;
-                    }
+                        byte[] buffer = new byte[bufferSize];
 
-                    fileList.Add(buffer);
+                        bytesRead = responseStream.Read(buffer, 0, buffer.Length);
+
+                        // Trim buffer to correct size
+                        if (bytesRead < bufferSize)
+                        {
+                            byte[] trimmedBuffer = new byte[bytesRead];
+                            Array.Copy(buffer, trimmedBuffer, trimmedBuffer.Length);
+                            buffer = trimmedBuffer;
+                        }
+
+                        fileList.Add(buffer);
+                    }
                 }
 
                 // Calculate file size
@@ -974,7 +981,7 @@ namespace FTPSUtils
                 }
                 else if (path.Contains(Convert.ToString('*')))
                 {
-                    return DeleteFiles(Path.GetDirectoryName(path), ref log);
+                    return DeleteFiles(Path.GetDirectoryName(path), GetFileExtension(Path.GetFileName(path)), ref log);
                 }
                 else
                 {

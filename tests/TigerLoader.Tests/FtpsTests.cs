@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using System.Xml.Serialization;
 using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication;
 using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Helpers.FTP;
 using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Interfaces;
@@ -9,6 +10,7 @@ using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Modes;
 using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Communication.Settings;
 using DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.IO;
 using FTPSUtils;
+using FTPSUtils.Utils;
 using FTPUtils.Utils;
 using TigerAuthUtils;
 using Xunit;
@@ -148,6 +150,33 @@ namespace TigerLoader.Tests
             byte[] downloaded;
             Assert.True(connection.DownloadFile(out downloaded, "/conn/file.bin", out log), log);
             Assert.Equal(content, downloaded);
+
+            // A wildcard Delete keeps to the pattern's extension.
+            Assert.True(connection.UploadFile(content, "/conn/keep.txt", out log), log);
+            Assert.True(connection.Delete("/conn/*.bin", out log), log);
+            Assert.Equal(new[] { "keep.txt" }, Directory.GetFiles(Path.Combine(root, "conn")).Select(Path.GetFileName));
+        }
+
+        [Fact]
+        public void ListingsAreParsedAndFileDetailsSerialized()
+        {
+            FileDetail[] unix = FileDetailParser.GetFileDetails(
+                "total 8\r\n-rwxr-xr-x   1 ied ied   5 Jan  5 10:05 a.bin\r\ndrwxr-xr-x   2 ied ied 4096 Mar 15  2020 logs\r\n");
+            Assert.Equal(new[] { "a.bin", "logs" }, unix.Select(d => d.Name));
+            Assert.Equal("-rwxr-xr-x", unix[0].Flags);
+            Assert.Equal(new DateTime(2020, 3, 15), unix[1].CreateTime);
+            Assert.True(unix[1].IsDirectory);
+
+            FileDetail big = FileDetailParser.GetFileDetails("image.bin 3000000000 13/12/26 10:05:00\r\n").Single();
+            Assert.Equal(3000000000L, big.Size);
+
+            var serializer = new XmlSerializer(typeof(FileDetail));
+            var text = new StringWriter();
+            serializer.Serialize(text, big);
+            var read = (FileDetail)serializer.Deserialize(new StringReader(text.ToString()));
+            Assert.Equal("image.bin", read.Name);
+            Assert.Equal(3000000000L, read.Size);
+            Assert.Equal(big.CreateTime, read.CreateTime);
         }
     }
 }

@@ -9,7 +9,8 @@ namespace FTPSUtils.Utils {
     /// Parses result from FTP ListDirectoryDetails command
     /// </summary>
     public static class FileDetailParser {
-        private const string UNIXDATEFORMAT = "MMM dd HH:mm";
+        private const string UNIXDATEFORMAT = "MMM d HH:mm";
+        private const string UNIXYEARDATEFORMAT = "MMM d yyyy";
         private const string WINDOWSDATEFORMAT = "MM-dd-yy HH:mmtt";
         private const string IEDDATEFORMAT = "dd/MM/yy HH:mm:ss";
 
@@ -56,7 +57,7 @@ namespace FTPSUtils.Utils {
         private static FileDetail ParseFileDetailFromUnixStyleRecord(string dataRecord) {
             string trimmedDataRecord = dataRecord.Trim();
 
-            string permissionString = trimmedDataRecord.Substring(0, 9);
+            string permissionString = trimmedDataRecord.Substring(0, 10);
             bool isDirectory = (permissionString[0] == 'd');
 
             //remove leftmost item, we don't need it
@@ -69,13 +70,13 @@ namespace FTPSUtils.Utils {
             string group = CutSubstringFromStringWithTrim(ref trimmedDataRecord, ' ', 0);
             CutSubstringFromStringWithTrim(ref trimmedDataRecord, ' ', 0); //size, don't need
             // The search starts at index 8 so the spaces inside the date are skipped. "Jan 15
-            // 10:05 a.txt" yields "Jan 15 10:05".
+            // 10:05 a.txt" yields "Jan 15 10:05", and "Jan  5  2020 a.txt" yields "Jan  5  2020".
             string dateTimeSubstring = CutSubstringFromStringWithTrim(ref trimmedDataRecord, ' ', 8);
             DateTime dateTime;
-            if (!DateTime.TryParseExact(dateTimeSubstring, UNIXDATEFORMAT,
+            if (!DateTime.TryParseExact(dateTimeSubstring, new[] { UNIXDATEFORMAT, UNIXYEARDATEFORMAT },
                                         DateTimeFormatInfo.InvariantInfo,
-                                        DateTimeStyles.None, out dateTime)) {
-                throw new Exception(dateTimeSubstring + " cannot be converted to DateTime value using date format " + UNIXDATEFORMAT);
+                                        DateTimeStyles.AllowInnerWhite, out dateTime)) {
+                throw new Exception(dateTimeSubstring + " cannot be converted to DateTime value using date format " + UNIXDATEFORMAT + " or " + UNIXYEARDATEFORMAT);
             }
             // Whatever remains after the date, spaces included, is the name.
             string name = trimmedDataRecord;
@@ -86,7 +87,7 @@ namespace FTPSUtils.Utils {
         private static FileDetail ParseFileDetailFromIEDStyleRecord(string dataRecord) {
             string name = string.Empty;
             bool isDir = false;
-            int size = 0;
+            long size = 0;
 
             string trimmedDataRecord = dataRecord.Trim();
 
@@ -107,8 +108,7 @@ namespace FTPSUtils.Utils {
                 isDir = true;
             } else {
                 isDir = false;
-                // A size above int.MaxValue fails here and throws.
-                if (!int.TryParse(items[1], out size)) {
+                if (!long.TryParse(items[1], out size)) {
                     throw new Exception(String.Format("{0} is not a valid size (integer)!", items[1]));
                 }
             }
@@ -165,7 +165,9 @@ namespace FTPSUtils.Utils {
             FileListStyle _fileListStyle = GuessFileListStyle(dataRecords);
 
             foreach (string dataRecord in dataRecords) {
-                if (_fileListStyle != FileListStyle.Unknown && dataRecord != "") {
+                // The summary line of a Unix listing ("total 8") is no entry.
+                if (_fileListStyle != FileListStyle.Unknown && dataRecord != "" &&
+                    !(_fileListStyle == FileListStyle.Unix && dataRecord.StartsWith("total "))) {
                     // The default is "..", so a style with no matching case gets filtered out
                     // below instead of being added.
                     var fileDetail = new FileDetail("..");

@@ -78,36 +78,36 @@ namespace FTPUtils.Utils
         /// 权限
         /// </summary>
         [XmlAttribute("Flags")]
-        public string Flags { get; private set; }
+        public string Flags { get; set; }
         /// <summary>
         /// 所有者
         /// </summary>
         [XmlAttribute("Owner")]
-        public string Owner { get; private set; }
+        public string Owner { get; set; }
         /// <summary>
         /// 组
         /// </summary>
         [XmlAttribute("Group")]
-        public string Group { get; private set; }
+        public string Group { get; set; }
         /// <summary>
         /// 是否为目录
         /// </summary>
         [XmlAttribute("IsDirectory")]
-        public bool IsDirectory { get; private set; }
+        public bool IsDirectory { get; set; }
         /// <summary>
         /// 创建时间
         /// </summary>
         [XmlAttribute("CreateTime")]
-        public DateTime CreateTime { get; private set; }
+        public DateTime CreateTime { get; set; }
         /// <summary>
         /// 文件名
         /// </summary>
         [XmlAttribute("Name")]
-        public string Name { get; private set; }
+        public string Name { get; set; }
         /// <summary>
         /// 文件大小
         /// </summary>
         [XmlAttribute("Size")]
-        public long Size { get; private set; }
+        public long Size { get; set; }
     }
 }

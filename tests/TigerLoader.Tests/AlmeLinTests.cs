@@ -197,6 +197,11 @@ namespace TigerLoader.Tests
                 var current = new UpdateManager("TigerLoader", "TigerLoader.exe", "TigerLoader", url, new Version(2, 1, 0, 5), "x86");
                 Assert.False(current.UpdateAvailable);
 
+                string instructions = current.SaveUpdateInstructions();
+                using (var reader = new StreamReader(instructions))
+                    Assert.Equal(new Version(2, 1, 0, 5), ((UpdateInstructions)new System.Xml.Serialization.XmlSerializer(typeof(UpdateInstructions)).Deserialize(reader)).CurrentVersion);
+                File.Delete(instructions);
+
                 var control = new ReleaseNotesUserControl();
                 control.InitializeTreeView("TigerLoader", older.ReleaseNotes);
             }

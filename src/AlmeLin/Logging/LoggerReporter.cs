@@ -96,6 +96,14 @@ namespace AlmeLin.Logging
                 // Fatal events share the Error icon and differ only in the title.
                 icon = MessageBoxIcon.Error;
             }
+            else if (logEvent is DebugLogEvent)
+            {
+                // As LogDebug: shown only when ReportDebug is true.
+                if (!ReportDebug)
+                    return;
+                title = "Debug";
+                icon = MessageBoxIcon.Information;
+            }
             else
             {
                 throw new System.Exception("ILogEvent " + logEvent.ToString() + " not recognized.");

@@ -149,9 +149,9 @@ namespace AlmeLin.MRU
                     RemoveMRUI(filePath);
                 }
 
-                // The oldest entry is at the end; with five entries already held, it is dropped so
-                // the list stays at five after the insert.
-                if (m_MRUItems.Count == m_maxMRUs)
+                // The oldest entries are at the end; with five or more already held, they are
+                // dropped so the list stays at five after the insert.
+                while (m_MRUItems.Count >= m_maxMRUs)
                 {
                     m_MRUItems.RemoveAt(m_MRUItems.Count - 1);
                 }

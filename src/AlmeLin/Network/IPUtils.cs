@@ -36,19 +36,21 @@ namespace AlmeLin.Network
 		/// <returns>True if ping is successful; false otherwise</returns>
 		public static bool Ping(IPAddress address, int timeout)
 		{
-			Ping ping = new Ping();
-			PingOptions options = new PingOptions();
-			// Forty-eight ASCII bytes of payload ("PINGPONG" six times).
-			string data = "PINGPONGPINGPONGPINGPONGPINGPONGPINGPONGPINGPONG";
-			byte[] buffer = System.Text.Encoding.ASCII.GetBytes(data);
-			// Any status other than Success, such as a timeout or an unreachable host, counts as
-			// no reply.
-			PingReply reply = ping.Send(address, timeout, buffer, options);
-			if (reply.Status == IPStatus.Success)
+			using (Ping ping = new Ping())
 			{
-				return true;
+				PingOptions options = new PingOptions();
+				// Forty-eight ASCII bytes of payload ("PINGPONG" six times).
+				string data = "PINGPONGPINGPONGPINGPONGPINGPONGPINGPONGPINGPONG";
+				byte[] buffer = System.Text.Encoding.ASCII.GetBytes(data);
+				// Any status other than Success, such as a timeout or an unreachable host, counts as
+				// no reply.
+				PingReply reply = ping.Send(address, timeout, buffer, options);
+				if (reply.Status == IPStatus.Success)
+				{
+					return true;
+				}
+				return false;
 			}
-			return false;
 		}
 
 		/// <summary>
@@ -105,34 +107,36 @@ namespace AlmeLin.Network
 			// Assumes an IPv4 address. Only the fourth byte is changed, so the search stays within
 			// x.y.z.1 to x.y.z.254 whatever the real subnet is.
 			IPAddress next = address;
-			Ping ping = new Ping();
-			while (true)
+			using (Ping ping = new Ping())
 			{
-				// Increment next ip address
-				byte[] theBytes = next.GetAddressBytes();
-				theBytes[3]++;
-
-				// If outside of range, go back to beginning
-				if (theBytes[3] > 254)
+				while (true)
 				{
-					// From .254 the increment gives 255, which wraps the search round to .1.
-					theBytes[3] = 1;
-				}
-				next = new IPAddress(theBytes);
+					// Increment next ip address
+					byte[] theBytes = next.GetAddressBytes();
+					theBytes[3]++;
 
-				// If we are back to the start, throw an exception
-				if (next.Equals(address))
-				{
-					// The starting address itself is never pinged or returned. One full circle
-					// with every other address answering ends in a TimeoutException.
-					throw new System.TimeoutException("Could not find free IP address");
-				}
+					// If outside of range, go back to beginning
+					if (theBytes[3] > 254)
+					{
+						// From .254 the increment gives 255, which wraps the search round to .1.
+						theBytes[3] = 1;
+					}
+					next = new IPAddress(theBytes);
 
-				// Try ping with short timeout
-				PingReply reply = ping.Send(next, 1000);
-				if (reply.Status != IPStatus.Success)
-				{
-					return next;
+					// If we are back to the start, throw an exception
+					if (next.Equals(address))
+					{
+						// The starting address itself is never pinged or returned. One full circle
+						// with every other address answering ends in a TimeoutException.
+						throw new System.TimeoutException("Could not find free IP address");
+					}
+
+					// Try ping with short timeout
+					PingReply reply = ping.Send(next, 1000);
+					if (reply.Status != IPStatus.Success)
+					{
+						return next;
+					}
 				}
 			}
 		}

@@ -156,7 +156,7 @@ namespace AlmeLin.Network
 			{
 				foreach (NICIPWrapper nicIPWrapper in NICIPWrappers)
 				{
-					if (IPUtils.IsInSameSubnet(nicIPWrapper.IPV4Address, theAddress, nicIPWrapper.SubnetMask))
+					if (theAddress.AddressFamily == nicIPWrapper.IPV4Address.AddressFamily && IPUtils.IsInSameSubnet(nicIPWrapper.IPV4Address, theAddress, nicIPWrapper.SubnetMask))
 					{
 						return true;
 					}

@@ -1,4 +1,5 @@
 using System;
+using System.Xml.Serialization;
 
 namespace AlmeLin.Update
 {
@@ -29,7 +30,18 @@ namespace AlmeLin.Update
 
 		public string Platform { get; set; }
 
+		[XmlIgnore]
 		public Version CurrentVersion { get; set; }
+
+		/// <summary>
+		/// CurrentVersion as text, since XmlSerializer cannot write or read a Version.
+		/// </summary>
+		[XmlElement("CurrentVersion")]
+		public string CurrentVersionText
+		{
+			get { return CurrentVersion == null ? null : CurrentVersion.ToString(); }
+			set { CurrentVersion = value == null ? null : new Version(value); }
+		}
 
 		public bool UsePlatformFolder
 		{

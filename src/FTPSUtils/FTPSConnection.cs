@@ -617,7 +617,7 @@ namespace FTPSUtils
                         }
                     }
                 }
-                else
+                else if (!path.EndsWith(":\\"))
                 {
                     if (!DeleteDirectory(path, ref log))
                     {

@@ -175,7 +175,7 @@ namespace FTPSUtils
 
                 log = " Trying to resolve " + target + " existence.\n";
 
-                if (fileName[0].Equals('*'))
+                if (fileName[0].Equals(m_asteriskChar))
                 {
                     targetExtension = GetFileExtension(fileName);
                     log += " Searching for " + targetExtension + " files from the directory " + dirPath + ".";
@@ -741,7 +741,7 @@ namespace FTPSUtils
             Thread.Sleep(500);
             log = string.Empty;
 
-            string dir = @"d:\bootloader" + @"\";
+            string dir = @"d:\bootloader\";
 
             try
             {
@@ -979,7 +979,7 @@ namespace FTPSUtils
                 {
                     return DeleteDirectoriesRecursively(path, ref log);
                 }
-                else if (path.Contains(Convert.ToString('*')))
+                else if (path.Contains(Convert.ToString(m_asteriskChar)))
                 {
                     return DeleteFiles(Path.GetDirectoryName(path), GetFileExtension(Path.GetFileName(path)), ref log);
                 }

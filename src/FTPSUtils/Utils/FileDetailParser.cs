@@ -100,7 +100,7 @@ namespace FTPSUtils.Utils {
             // An IED record must be exactly name, size or <DIR>, date, time. A name containing
             // spaces breaks this count and throws.
             if (items.Count != 4) {
-                throw new Exception(String.Format("Data record contained {0} pieces while expecting 4 pieces!", items.Count.ToString()));
+                throw new Exception(String.Format("Data record contained {0} pieces while expecting 4 pieces!", items.Count));
             }
             name = items[0];
 
@@ -162,16 +162,16 @@ namespace FTPSUtils.Utils {
             string[] dataRecords = datastring.Split('\n');
 
             // The style is guessed once, so every record is parsed with the same parser.
-            FileListStyle _fileListStyle = GuessFileListStyle(dataRecords);
+            FileListStyle fileListStyle = GuessFileListStyle(dataRecords);
 
             foreach (string dataRecord in dataRecords) {
                 // The summary line of a Unix listing ("total 8") is no entry.
-                if (_fileListStyle != FileListStyle.Unknown && dataRecord != "" &&
-                    !(_fileListStyle == FileListStyle.Unix && dataRecord.StartsWith("total "))) {
+                if (fileListStyle != FileListStyle.Unknown && dataRecord != "" &&
+                    !(fileListStyle == FileListStyle.Unix && dataRecord.StartsWith("total "))) {
                     // The default is "..", so a style with no matching case gets filtered out
                     // below instead of being added.
                     var fileDetail = new FileDetail("..");
-                    switch (_fileListStyle) {
+                    switch (fileListStyle) {
                         case FileListStyle.Unix:
                             fileDetail = ParseFileDetailFromUnixStyleRecord(dataRecord);
                             break;

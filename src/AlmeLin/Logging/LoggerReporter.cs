@@ -29,17 +29,17 @@ namespace AlmeLin.Logging
                 case DialogResult.OK:
                     List<FileType> fileTypes = new List<FileType>();
                     fileTypes.Add(new FileType("Log files", "xml"));
-                    string strFilesToSave = BrowseUtils.BrowseFile(DialogType.Save, fileTypes, string.Empty, string.Empty);
+                    string logFilePath = BrowseUtils.BrowseFile(DialogType.Save, fileTypes, string.Empty, string.Empty);
                     // An empty path from the file dialog is treated as the user backing out, and
                     // nothing is saved or sent.
-                    if (String.IsNullOrEmpty(strFilesToSave))
+                    if (String.IsNullOrEmpty(logFilePath))
                     {
                         break;
                     }
                     // The log must be written before Send so that the attachment exists on disk.
-                    LoggingManager.Save(strFilesToSave);
+                    LoggingManager.Save(logFilePath);
                     List<string> attachments = new List<string>();
-                    attachments.Add(strFilesToSave);
+                    attachments.Add(logFilePath);
                     // The configuration file is attached only when ConfigurationFilePath has been
                     // set.
                     if (!string.IsNullOrEmpty(ConfigurationFilePath))

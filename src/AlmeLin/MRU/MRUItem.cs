@@ -114,8 +114,7 @@ namespace AlmeLin.MRU
 		{
 			get
 			{
-				string result = m_filePath;
-				return result;
+				return m_filePath;
 			}
 		}
 

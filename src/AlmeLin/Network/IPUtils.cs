@@ -18,9 +18,9 @@ namespace AlmeLin.Network
 		/// <returns>true if valid; false otherwise</returns>
 		public static bool IsValidIPAddress(string ipAddress)
 		{
-			IPAddress a;
-			bool result = IPAddress.TryParse(ipAddress, out a);
-			result = result && a.ToString().Equals(ipAddress);
+			IPAddress parsedAddress;
+			bool result = IPAddress.TryParse(ipAddress, out parsedAddress);
+			result = result && parsedAddress.ToString().Equals(ipAddress);
 			if (result)
 			{
 				return true;
@@ -61,22 +61,22 @@ namespace AlmeLin.Network
 		/// <returns>Network IP Address</returns>
 		public static IPAddress GetNetworkAddress(IPAddress address, IPAddress subnetMask)
 		{
-			byte[] ipAdressBytes = address.GetAddressBytes();
+			byte[] ipAddressBytes = address.GetAddressBytes();
 			byte[] subnetMaskBytes = subnetMask.GetAddressBytes();
 
 			// Mixing an IPv4 address (4 bytes) with an IPv6 mask (16 bytes), or the reverse,
 			// throws here.
-			if (ipAdressBytes.Length != subnetMaskBytes.Length)
+			if (ipAddressBytes.Length != subnetMaskBytes.Length)
 			{
 				throw new System.ArgumentException("Lengths of IP address and subnet mask do not match.");
 			}
 
-			byte[] broadcastAddress = new byte[ipAdressBytes.Length];
-			for (int i = 0; i < broadcastAddress.Length; i++)
+			byte[] networkAddressBytes = new byte[ipAddressBytes.Length];
+			for (int i = 0; i < networkAddressBytes.Length; i++)
 			{
-				broadcastAddress[i] = (byte)(ipAdressBytes[i] & subnetMaskBytes[i]);
+				networkAddressBytes[i] = (byte)(ipAddressBytes[i] & subnetMaskBytes[i]);
 			}
-			return new IPAddress(broadcastAddress);
+			return new IPAddress(networkAddressBytes);
 		}
 
 		/// <summary>
@@ -91,8 +91,7 @@ namespace AlmeLin.Network
 			IPAddress network1 = GetNetworkAddress(address1, subnetMask);
 			IPAddress network2 = GetNetworkAddress(address2, subnetMask);
 
-			bool result = network1.Equals(network2);
-			return result;
+			return network1.Equals(network2);
 		}
 		
 		/// <summary>

@@ -31,10 +31,9 @@ namespace AlmeLin.Network
 		/// <returns>A string representation of this IP</returns>
 		public override string ToString()
 		{
-			string result = string.Format("{0} / {1}",
-				IPV4Address.ToString(),
-				SubnetMask.ToString());
-			return result;
+			return string.Format("{0} / {1}",
+				IPV4Address,
+				SubnetMask);
 		}
 
 		#endregion

@@ -282,8 +282,7 @@ namespace AlmeLin.Objects
             {
                 // The last ordercode character; throws when left data is absent or Ordercode is
                 // empty.
-                string hwRevision = Left2DData.Ordercode.Substring(Left2DData.Ordercode.Length - 1, 1);
-                return hwRevision;
+                return Left2DData.Ordercode.Substring(Left2DData.Ordercode.Length - 1, 1);
             }
         }
         /// <summary>

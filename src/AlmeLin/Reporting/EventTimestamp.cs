@@ -21,9 +21,7 @@ namespace AlmeLin.Reporting
         public override string ToString()
         {
             // Day-first, 24-hour format, e.g. 05.03.2021 14:07:09.
-            string dateTime = this.Timestamp.ToString("dd.MM.yyyy HH:mm:ss");
-
-            return dateTime;
+            return this.Timestamp.ToString("dd.MM.yyyy HH:mm:ss");
         }
 
         #endregion
@@ -35,11 +33,8 @@ namespace AlmeLin.Reporting
             // Throws InvalidCastException if obj is not an EventTimestamp, and
             // NullReferenceException if it is null.
             EventTimestamp comparedTimestamp = (EventTimestamp)obj;
-            DateTime comparedDateTime = this.Timestamp;
 
-            int result = comparedDateTime.CompareTo(comparedTimestamp.Timestamp);
-
-            return result;
+            return this.Timestamp.CompareTo(comparedTimestamp.Timestamp);
         }
 
         #endregion

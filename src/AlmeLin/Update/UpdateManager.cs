@@ -114,9 +114,7 @@ namespace AlmeLin.Update
 
             var messageBoxButtons = MessageBoxButtons.YesNo;
 
-            var dialogResult = System.Windows.Forms.MessageBox.Show(messageText.ToString(), caption, messageBoxButtons, messageBoxIcon);
-
-            return dialogResult;
+            return System.Windows.Forms.MessageBox.Show(messageText.ToString(), caption, messageBoxButtons, messageBoxIcon);
         }
 
         public string SaveUpdateInstructions()

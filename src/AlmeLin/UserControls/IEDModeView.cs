@@ -34,7 +34,7 @@ namespace AlmeLin.UserControls
                 }
                 else
                 {
-                    throw new Exception(string.Format("Nothing selected!"));
+                    throw new Exception("Nothing selected!");
                 }
             }
             set

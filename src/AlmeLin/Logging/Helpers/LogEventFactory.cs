@@ -12,15 +12,13 @@ namespace AlmeLin.Logging.Helpers{
         /// exactly one string.
         /// </summary>
         internal static ILogEvent CreateInstance(Type type, string description) {
-            object instance;
             Type[] types = new Type[] {typeof(string)};
-            object[] description2 = new object[] {description};
+            object[] arguments = new object[] {description};
             // GetConstructor returns null when no public constructor has this exact signature,
             // which is reported as an exception below.
             ConstructorInfo constructor = type.GetConstructor(types);
             if (constructor != null) {
-                instance = (ILogEvent)constructor.Invoke(description2);
-                return ((ILogEvent)(instance));
+                return (ILogEvent)constructor.Invoke(arguments);
             } else {
                 throw new System.Exception("Cannot access the constructor of type: " + type.FullName + ". Is the required permission granted? Does the constructor take name as string parameter?");
             }
@@ -31,13 +29,11 @@ namespace AlmeLin.Logging.Helpers{
         /// a null exception is passed through unchanged.
         /// </summary>
         internal static ILogEvent CreateInstance(Type type, string description, Exception exception) {
-            object instance;
             Type[] types = new Type[] {typeof(string), typeof(Exception)};
-            object[] description2 = new object[] {description, exception};
+            object[] arguments = new object[] {description, exception};
             ConstructorInfo constructor = type.GetConstructor(types);
             if (constructor != null) {
-                instance = (ILogEvent)constructor.Invoke(description2);
-                return ((ILogEvent)(instance));
+                return (ILogEvent)constructor.Invoke(arguments);
             } else {
                 throw new System.Exception("Cannot access the constructor of type: " + type.FullName + ". Is the required permission granted? Does the constructor take name as string parameter?");
             }

@@ -12,8 +12,7 @@ namespace AlmeLin.Logging.Helpers {
 		}
 		
 		public override string ToString() {
-			string stringRepresentation = Timestamp.ToString(LogEventTimestampFormat.Format);
-			return stringRepresentation;
+			return Timestamp.ToString(LogEventTimestampFormat.Format);
 		}
 		
 		public DateTime Timestamp{
@@ -26,8 +25,7 @@ namespace AlmeLin.Logging.Helpers {
 		/// </summary>
 		public Int32 CompareTo(Object obj){
 			LogEventTimestamp timestamp = (LogEventTimestamp)obj;
-			Int32 compareResult = this.Timestamp.CompareTo(timestamp.Timestamp);
-			return compareResult;
+			return this.Timestamp.CompareTo(timestamp.Timestamp);
 		}
 	}
 }

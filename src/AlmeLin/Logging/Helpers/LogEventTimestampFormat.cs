@@ -5,8 +5,7 @@ namespace AlmeLin.Logging.Helpers {
         internal static string Format {
             get {
                 // Day first, then milliseconds after a colon, e.g. "05.03.2024 14:07:09:042".
-                string format = "dd.MM.yyyy HH:mm:ss:fff";
-                return format;
+                return "dd.MM.yyyy HH:mm:ss:fff";
             }
         }
     }

@@ -30,7 +30,7 @@ namespace AlmeLin.Logging.Loggers
 
         public void Log(ILogEvent logEvent)
         {
-            if ((int)logEvent.Type > (int)LogLevel)
+            if (logEvent.Type > LogLevel)
                 return;
             if (string.IsNullOrEmpty(logEvent.Source))
             {

@@ -88,7 +88,7 @@ namespace AlmeLin.Objects.Barcode
             }
             if (!string.IsNullOrEmpty(this.Revision.ToString()))
             {
-                text.AppendLine(string.Format("Revision:\t\t{0}", this.Revision.ToString()));
+                text.AppendLine(string.Format("Revision:\t\t{0}", this.Revision));
             }
             if (!string.IsNullOrEmpty(this.SerialNumber))
             {

@@ -61,7 +61,7 @@ namespace AlmeLin.Objects.Barcode
                 bool extraTestPart = false;
                 bool taTest = false;
                 // Marks that the collected piece is to be stored now.
-                bool forwardSlash = false;
+                bool storePiece = false;
 
                 string piece = string.Empty;
                 for (int i = 0; i < data.Length; i++)
@@ -72,7 +72,7 @@ namespace AlmeLin.Objects.Barcode
                     switch (current)
                     {
                         case '|':
-                            forwardSlash = true;
+                            storePiece = true;
                             break;
                         case '<':
                             // A '<' opens the next section: untested modules before any '>',
@@ -108,7 +108,7 @@ namespace AlmeLin.Objects.Barcode
                             // checked ahead of software and extra tests and would otherwise keep
                             // taking their pieces.
                             taTest = true;
-                            forwardSlash = true;
+                            storePiece = true;
                             break;
                         default:
                             piece += current;
@@ -122,11 +122,11 @@ namespace AlmeLin.Objects.Barcode
                         char next = data[i + 1];
                         if (next == '<')
                         {
-                            forwardSlash = true;
+                            storePiece = true;
                         }
                     }
 
-                    if (forwardSlash)
+                    if (storePiece)
                     {
                         // States are checked in this order, so a stale state higher up would take
                         // the piece; each transition clears the state before it.
@@ -140,7 +140,7 @@ namespace AlmeLin.Objects.Barcode
                             piece = string.Empty;
                             serialNumberPart = false;
                             modulePart = true;
-                            forwardSlash = false;
+                            storePiece = false;
                         }
                         else if (modulePart)
                         {
@@ -156,7 +156,7 @@ namespace AlmeLin.Objects.Barcode
                                 Modules.Add(new Module(this.ProductSeries, ModuleType.Tested, piece));
                             }
                             piece = string.Empty;
-                            forwardSlash = false;
+                            storePiece = false;
                         }
                         else if (testModulePart)
                         {
@@ -175,7 +175,7 @@ namespace AlmeLin.Objects.Barcode
                                 taTest = false;
                             }
                             piece = string.Empty;
-                            forwardSlash = false;
+                            storePiece = false;
                         }
                         else if (softwarePart1)
                         {
@@ -195,7 +195,7 @@ namespace AlmeLin.Objects.Barcode
                                 taTest = false;
                             }
                             piece = string.Empty;
-                            forwardSlash = false;
+                            storePiece = false;
                         }
                         else if (extraTestPart)
                         {
@@ -214,7 +214,7 @@ namespace AlmeLin.Objects.Barcode
                                 taTest = false;
                             }
                             piece = string.Empty;
-                            forwardSlash = false;
+                            storePiece = false;
                         }
                     }
                 }

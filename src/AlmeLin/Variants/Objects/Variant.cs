@@ -106,17 +106,13 @@ namespace AlmeLin.Variants.Objects
                 }
 
                 // A null HWRevision formats as an empty string, so the code then ends with "_".
-                string materialCode = string.Format("{0}{1}_{2}", product, areaCode, HWRevision);
-
-                return materialCode;
+                return string.Format("{0}{1}_{2}", product, areaCode, HWRevision);
             }
         }
 
         public override string ToString()
         {
-            string result = string.Format("{0} {1} {2} {3} {4} {5}", ProductSeries, ProductSeriesVersion, MarketingArea, ProductName, SoftwareVersion, Configuration);
-
-            return result;
+            return string.Format("{0} {1} {2} {3} {4} {5}", ProductSeries, ProductSeriesVersion, MarketingArea, ProductName, SoftwareVersion, Configuration);
         }
 
         /// <summary>
@@ -126,8 +122,7 @@ namespace AlmeLin.Variants.Objects
         public int CompareTo(object obj)
         {
             Variant other = (Variant)obj;
-            int result = this.ToString().CompareTo(other.ToString());
-            return result;
+            return this.ToString().CompareTo(other.ToString());
         }
     }
 }

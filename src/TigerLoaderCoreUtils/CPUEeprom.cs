@@ -18,7 +18,7 @@ namespace TigerLoaderCoreUtils
 	/// </summary>
 	public static class CPUEepromDefaultValues
     {
-        public static string DefautlMACAddress
+        public static string DefaultMACAddress
         {
             get
             {

@@ -130,14 +130,14 @@ namespace TigerLoaderCoreUtils
                         if (command[i].Equals('"'))
                         {
                             // is char "\"?
-                            char temp1 = i > 0 ? command[i - 1] : ' ';
+                            char previousChar = i > 0 ? command[i - 1] : ' ';
 
                             // Parsing default arguments
                             //   Note: Disk can be marked as e.g. -DISK:c:
-                            char temp2 = i > 1 ? command[i - 2] : ' ';
+                            char charBeforePrevious = i > 1 ? command[i - 2] : ' ';
 
                             // if is "\" then argument contains <"> like MMS domain name = "CN3340\LLN0
-                            if (temp1.Equals(Convert.ToChar(92)) && !temp2.Equals(Convert.ToChar(':')))
+                            if (previousChar.Equals('\\') && !charBeforePrevious.Equals(':'))
                             {
                                 // The backslash that was just appended is dropped and a literal
                                 // quote is kept, so a\"b becomes a"b. When the character two back

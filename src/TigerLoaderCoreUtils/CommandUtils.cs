@@ -19,7 +19,7 @@ namespace TigerLoaderCoreUtils
                 default:
                 {
                     // Any other mode is rejected here rather than falling back to an address.
-                    throw new Exception((string.Format("{0} is not a valid first argument for Mode command!", targetMode)));
+                    throw new Exception(string.Format("{0} is not a valid first argument for Mode command!", targetMode));
                 }
             }
         }

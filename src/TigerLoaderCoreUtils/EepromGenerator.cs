@@ -131,13 +131,11 @@ namespace TigerLoaderCoreUtils
         {
             try
             {
-                string val = value;
-
                 // convert characters to bytes
-                for (int i = 0; i < val.Length; i++)
+                for (int i = 0; i < value.Length; i++)
                 {
                     // convert character to byte
-                    char character = val[i];
+                    char character = value[i];
                     // One byte per character. A character above 0xFF throws OverflowException.
                     bytes.Add(Convert.ToByte(character));
                 }
@@ -407,12 +405,12 @@ namespace TigerLoaderCoreUtils
             {
                 // Checks stop at the first field that differs from the defaults. A null object
                 // also gives false.
-                if (cpuEepromObject.RearPortMAC1 != CPUEepromDefaultValues.DefautlMACAddress)
+                if (cpuEepromObject.RearPortMAC1 != CPUEepromDefaultValues.DefaultMACAddress)
                 {
                     return false;
                 }
 
-                if (cpuEepromObject.FrontPortMAC2 != CPUEepromDefaultValues.DefautlMACAddress)
+                if (cpuEepromObject.FrontPortMAC2 != CPUEepromDefaultValues.DefaultMACAddress)
                 {
                     return false;
                 }

@@ -57,7 +57,7 @@ namespace TigerLoaderCoreUtils
             try
             {
                 // Sepators
-                string separators = ((char)13).ToString() + ((char)10).ToString();
+                string separators = "\r\n";
 
                 // Split
                 string[] splittedFlashContent = flashContent.Split(separators.ToCharArray());

@@ -332,13 +332,13 @@ namespace TigerLoaderCoreUtils
 
                 // This overload only returns the text and leaves m_content unchanged.
                 using (FileStream fs = new FileStream(filePath,FileMode.Open, FileAccess.Read))
-                using (StreamReader sw = new StreamReader(fs))
+                using (StreamReader reader = new StreamReader(fs))
                 {
-                    while (!sw.EndOfStream)
+                    while (!reader.EndOfStream)
                     {
                         // Blank lines are counted too, so the reported line number matches the file.
                         ln++;
-                        string value = sw.ReadLine();
+                        string value = reader.ReadLine();
 
                         // Blank lines are dropped, and the remaining lines are rejoined with
                         // Environment.NewLine.

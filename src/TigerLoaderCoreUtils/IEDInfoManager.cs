@@ -20,11 +20,11 @@ namespace TigerLoaderCoreUtils
         {
         }
         // Methods: private
-        private IEDInfo ParseIEDInfo(string IEDInfo)
+        private IEDInfo ParseIEDInfo(string infoLine)
         {
             try
             {
-                string[] pieces = IEDInfo.Split(m_pieceSeparator.ToCharArray());
+                string[] pieces = infoLine.Split(m_pieceSeparator.ToCharArray());
                 if (pieces.Length != m_numberOfPieces)
                     throw new Exception("Pieces count mismatch. Expecting " + m_numberOfPieces.ToString() + " pieces but found " + pieces.Length.ToString() + " pieces.");
                 return new IEDInfo(pieces[0], pieces[1], pieces[2], pieces[3]);
@@ -53,11 +53,11 @@ namespace TigerLoaderCoreUtils
             }
         }
         // Methods: public
-        public void AddIEDInfo(IEDInfo IEDI)
+        public void AddIEDInfo(IEDInfo iedInfo)
         {
             try
             {
-                m_IEDInfos.Add(IEDI);
+                m_IEDInfos.Add(iedInfo);
             }
             catch (Exception ex)
             {

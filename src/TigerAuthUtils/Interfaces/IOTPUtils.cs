@@ -12,10 +12,10 @@ namespace TigerAuthUtils.Interfaces
         /*!
          Creates an OTP based on the keyphrase
          */
-        String CreateOTP(String s1);
+        String CreateOTP(String keyphrase);
         /*!
          Creates an OTP based on the challenge, provider name and optionally also the additional parameter.
          */
-        String CreateOTP(string s1, string s2, string s3);
+        String CreateOTP(string challenge, string providerName, string additionalParameter);
     }
 }

@@ -156,14 +156,14 @@ namespace TigerAuthUtils.OTP
         /// On any failure the exception is only reported and an empty string is returned, so
         /// callers must check for empty.
         /// </summary>
-        public string CreateOTP(string s1)
+        public string CreateOTP(string ip)
         {
             string otp = string.Empty;
 
             try
             {
                 string key1 = CreateKey1();
-                string key2 = GetKey2(s1, key1);
+                string key2 = GetKey2(ip, key1);
                 // The user part of the hash is fixed, so only the key pair varies between calls.
                 otp = GenerateOTP("FACTORY", key1, key2);
             }
@@ -175,7 +175,7 @@ namespace TigerAuthUtils.OTP
             return otp;
         }
 
-        public string CreateOTP(string s1, string s2, string s3)
+        public string CreateOTP(string challenge, string providerName, string additionalParameter)
         {
             throw new NotImplementedException("RemoteOTPUtils does not support this overload!");
         }

@@ -147,7 +147,7 @@ namespace TigerLoaderCore.Communication
                 if (m_connection != null)
                     Close();
                 m_connection = CommunicationManager.CreateFTPCommunication(Handle, m_iSettings);
-                ReportInfo(string.Format("FTPS communication created."));
+                ReportInfo("FTPS communication created.");
 
                 // Handlers are attached before Connect so that certificate validation and status
                 // raised while connecting reach this provider's subscribers.
@@ -161,10 +161,10 @@ namespace TigerLoaderCore.Communication
                 // is reported as a warning. Both return false before any login is attempted.
                 if (m_connection.SSLCertificateValid != null && m_connection.SSLCertificateValid.Value)
                 {
-                    ReportInfo(string.Format("FTPS communication connected."));
+                    ReportInfo("FTPS communication connected.");
                     if (m_connection.Online)
                     {
-                        ReportInfo(string.Format("FTPS communication online."));
+                        ReportInfo("FTPS communication online.");
                     }
                     else
                     {
@@ -175,12 +175,12 @@ namespace TigerLoaderCore.Communication
                 {
                     if (m_connection.SSLCertificateValid == null)
                     {
-                        ReportError(string.Format("Failed to get or validate SSL certificate."));
+                        ReportError("Failed to get or validate SSL certificate.");
                         return false;
                     }
                     if (!m_connection.SSLCertificateValid.Value)
                     {
-                        ReportWarning(string.Format("SSL certificate is not valid."));
+                        ReportWarning("SSL certificate is not valid.");
                         return false;
                     }
                 }
@@ -199,7 +199,7 @@ namespace TigerLoaderCore.Communication
                 m_connection.AuthenticateUser(userName, password);
                 if (m_connection.UserLoggedIn)
                 {
-                    ReportInfo(string.Format("User logged in."));
+                    ReportInfo("User logged in.");
                 }
                 else
                 {
@@ -265,7 +265,7 @@ namespace TigerLoaderCore.Communication
         /// <returns> Returns true if connection closed, false if not. </returns>
         public bool Close()
         {
-            ReportInfo(string.Format("Closing FTPSProvider connection..."));
+            ReportInfo("Closing FTPSProvider connection...");
             try
             {
                 if (m_connection != null)
@@ -290,7 +290,7 @@ namespace TigerLoaderCore.Communication
                 // check until Open succeeds again.
                 m_connection = null;
             }
-            ReportInfo(string.Format("Closing FTPSProvider connection... Done."));
+            ReportInfo("Closing FTPSProvider connection... Done.");
             // Always true; a failed disconnect shows only as an error event.
             return true;
         }
@@ -845,7 +845,7 @@ namespace TigerLoaderCore.Communication
                             filesInThisDirectory.Add(Path.Combine(filesInThisDirectory[i], name));
                 ReportInfo(string.Format("Successfully downloaded directory listing from {0}.", path));
                 m_connection.ChangeDir("/");
-                ReportInfo(string.Format("Target remote dir changed to root."));
+                ReportInfo("Target remote dir changed to root.");
                 foreach (string f in filesInThisDirectory)
                 {
                     if (!string.IsNullOrEmpty(Path.GetExtension(f))) // File, because has extension.
@@ -864,7 +864,7 @@ namespace TigerLoaderCore.Communication
                 }
 
                 m_connection.ChangeDir("/");
-                ReportInfo(string.Format("Target remote dir changed to root."));
+                ReportInfo("Target remote dir changed to root.");
                 filesInThisDirectory.Reverse();
                 foreach (string d in filesInThisDirectory)
                 {

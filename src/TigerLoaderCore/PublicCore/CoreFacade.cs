@@ -33,10 +33,7 @@ namespace TigerLoaderCore.PublicCore
             m_core.ReportEventEvent += new Core.ReportEventEventHandler(m_core_ReportEventEvent);
             m_core.AcceptSSLCertificateEvent += new Core.AcceptSSLCertificateEventHandler(m_core_AcceptSSLCertificateEvent);
 
-            MethodInfo[] methodInfos = m_core.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-            m_methods = new MethodInfo[methodInfos.Length];
-            for (int i = 0; i < methodInfos.Length; i++)
-                m_methods[i] = methodInfos[i];
+            m_methods = m_core.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
 
             InitializeSupportedCommands();
         }
@@ -493,29 +490,29 @@ namespace TigerLoaderCore.PublicCore
             
                 if(LogFileWriter.LogFileRequired)
                 {
-                    bool flag = false;
+                    bool logFileWritten = false;
                     string statusString = "\nWriting log file ... ";
                     ReportStatus(statusString);
                     string resultText = string.Empty;
-                    OverallResult or;
+                    OverallResult overallResult;
                     if (result)
-                        or = OverallResult.SUCCESS;
+                        overallResult = OverallResult.SUCCESS;
                     else
-                        or=OverallResult.FAILED;
-                    if (!LogFileWriter.WriteLogFile(or))
+                        overallResult=OverallResult.FAILED;
+                    if (!LogFileWriter.WriteLogFile(overallResult))
                     {
                         resultText = m_failedResultText;
                         UpdateStatus(resultText);
-                        flag = false;
+                        logFileWritten = false;
                     }
                     else
                     {
                         resultText = m_okResultText;
                         UpdateStatus(resultText);
-                        flag = true;
+                        logFileWritten = true;
                     }
                     ReportInfo(statusString + resultText);
-                    if (!flag)
+                    if (!logFileWritten)
                         return false;
                 }
             }

@@ -136,7 +136,7 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Objects
                     }
                 case BootloaderType.Unknown:
                     {
-                        return string.Format("Bootloader image description not available.");
+                        return "Bootloader image description not available.";
                     }
                 default:
                     {

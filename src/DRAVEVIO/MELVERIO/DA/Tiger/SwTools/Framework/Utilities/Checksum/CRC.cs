@@ -33,7 +33,7 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.Checksum
 
         #region Fields
 
-        private int m_CRCMode;
+        private CRCMode m_CRCMode;
 
         private ushort m_polynomial;
         private ushort[] m_table;
@@ -55,8 +55,7 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.Checksum
         /// </summary>
         public CRC(CRCMode crcMode)
         {
-            // Stored as int because ComputeChecksum switches on this value.
-            m_CRCMode = (int)crcMode;
+            m_CRCMode = crcMode;
 
             switch (crcMode)
             {
@@ -97,24 +96,24 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.Checksum
         {
             for (ushort i = 0; i < m_table.Length; i++)
             {
-                ushort tmp = 0;
+                ushort crc = 0;
                 ushort val = i;
 
                 for (byte j = 0; j < 0x08; j++)
                 {
-                    if (((tmp ^ val) & 0x0001) != 0)
+                    if (((crc ^ val) & 0x0001) != 0)
                     {
-                        tmp = (ushort)((tmp >> 1) ^ m_polynomial);
+                        crc = (ushort)((crc >> 1) ^ m_polynomial);
                     }
                     else
                     {
-                        tmp >>= 1;
+                        crc >>= 1;
                     }
 
                     val >>= 1;
                 }
 
-                m_table[i] = tmp;
+                m_table[i] = crc;
             }
         }
 
@@ -128,25 +127,25 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.Checksum
 
             for (int i = 0; i < m_table.Length; i++)
             {
-                ushort tmp = 0;
+                ushort crc = 0;
                 // The index is moved into the high byte because this table is processed MSB-first.
                 ushort val = (ushort)(i << 8);
 
                 for (int j = 0; j < 8; j++)
                 {
-                    if (((tmp ^ val) & 0x8000) != 0)
+                    if (((crc ^ val) & 0x8000) != 0)
                     {
-                        tmp = (ushort)((tmp << 1) ^ m_polynomial);
+                        crc = (ushort)((crc << 1) ^ m_polynomial);
                     }
                     else
                     {
-                        tmp <<= 1;
+                        crc <<= 1;
                     }
 
                     val <<= 1;
                 }
 
-                m_table[i] = tmp;
+                m_table[i] = crc;
             }
         }
 
@@ -164,7 +163,7 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.Checksum
 
             switch (m_CRCMode)
             {
-                case (int)CRCMode.CRC16:
+                case CRCMode.CRC16:
                     result = 0;
 
                     for (int i = 0; i < length; i++)
@@ -175,8 +174,8 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.Checksum
                         result = (ushort)((result >> 8) ^ m_table[index]);
                     }
                     break;
-                case (int)CRCMode.CRC16_CCITT:
-                case (int)CRCMode.CRC16_IBM:
+                case CRCMode.CRC16_CCITT:
+                case CRCMode.CRC16_IBM:
                     result = m_initialValue;
 
                     for (int i = 0; i < length; i++)
@@ -206,11 +205,9 @@ namespace DRAVEVIO.MELVERIO.DA.Tiger.SwTools.Framework.Utilities.Checksum
         {
             try
             {
-                ushort val = 0;
-
                 // length must not exceed bytes.Length, or an IndexOutOfRangeException is wrapped
                 // below. The result is big-endian, e.g. 0xA6B0 becomes { A6, B0 }.
-                val = ComputeChecksum(bytes, length);
+                ushort val = ComputeChecksum(bytes, length);
 
                 // Thow byte
                 //   Byte has max hex value FF -> & FF -> byte
